@@ -494,6 +494,8 @@ public class MainGamePanel : AbstractPanel, SydaTia.Game.IInputObserver
         EventSystem.S.Register(EventID.OnExitSpecialEvent, HandleEvent);
         EventSystem.S.Register(EventID.OnSpecialEventEnd, HandleEvent);
         EventSystem.S.Register(EventID.OnSpecialEventStart, HandleEvent);
+        EventSystem.S.Register(EventID.OnRefreshClick, HandleEvent);
+        EventSystem.S.Register(EventID.OnScoreIs50, HandleEvent);
     }
 
     private void UnregisterEvents()

@@ -258,7 +258,7 @@ namespace SydaTia.Game
 			SetDataDirty();
         }
 
-        public void AddTotalWatchADCount(int deltaNum)
+        public void AddTotalWatchADCount(int deltaNum = 1)
         {
             totalWatchADCount += deltaNum;
 
@@ -296,7 +296,7 @@ namespace SydaTia.Game
         /// The result is kept within 1..2000 whatever the delta, so a large negative delta lands on
         /// 1.
         /// </summary>
-        public void AddOfflineLevel(int deltaLevel)
+        public void AddOfflineLevel(int deltaLevel = 1)
         {
             offlineTimeLevel += deltaLevel;
             offlineTimeLevel = Mathf.Clamp(offlineTimeLevel, 1, 2000);
@@ -314,7 +314,7 @@ namespace SydaTia.Game
         /// <summary>
         /// Floored at 0. SetClickRewardTime has no floor.
         /// </summary>
-        public void AddClickRewardTime(int delta)
+        public void AddClickRewardTime(int delta = 1)
         {
             clickRewardTime += delta;
             if (clickRewardTime < 0)
@@ -326,7 +326,7 @@ namespace SydaTia.Game
         /// Both sets share the 1..2500 range. The SkillLevelUp event carries the same SkillType
         /// whichever set changed.
         /// </summary>
-        public void AddFoodValueLevel(int deltaLevel)
+        public void AddFoodValueLevel(int deltaLevel = 1)
         {
             if (TSingleton<SpecialEventMgr>.S.IsInSpecialEvent)
             {
@@ -343,7 +343,7 @@ namespace SydaTia.Game
             SetDataDirty();
         }
 
-        public void AddCriticValueLevel(int deltaLevel)
+        public void AddCriticValueLevel(int deltaLevel = 1)
         {
             criticValueLevel += deltaLevel;
             criticValueLevel = Mathf.Clamp(criticValueLevel, 1, 1500);
@@ -356,7 +356,7 @@ namespace SydaTia.Game
         /// The range is 1..1500 in both sets. The event sent is CriticRate even though the field
         /// names say critic.
         /// </summary>
-        public void AddKnifeCriticLevel(int deltaLevel)
+        public void AddKnifeCriticLevel(int deltaLevel = 1)
         {
             if (TSingleton<SpecialEventMgr>.S.IsInSpecialEvent)
             {
@@ -386,7 +386,7 @@ namespace SydaTia.Game
         /// <summary>
         /// The cap is 50, much lower than the other skills.
         /// </summary>
-        public void AddKnifeSpeedLevel(int deltaLevel)
+        public void AddKnifeSpeedLevel(int deltaLevel = 1)
         {
             knifeSpeedLevel += deltaLevel;
             knifeSpeedLevel = Mathf.Clamp(knifeSpeedLevel, 1, 50);
@@ -398,7 +398,7 @@ namespace SydaTia.Game
         /// <summary>
         /// The range is 1..200 in both sets.
         /// </summary>
-        public void AddCutWidthLevel(int deltaLevel)
+        public void AddCutWidthLevel(int deltaLevel = 1)
         {
             if (TSingleton<SpecialEventMgr>.S.IsInSpecialEvent)
             {

@@ -92,7 +92,7 @@ namespace SydaTia.Game
             for (int i = 1; i <= TDActivityRewardTable.count; i++)
             {
                 int id = 1000100 + i;
-                TDActivityRewardVo data = TDActivityRewardTable.GetData(id);
+                TDActivityReward data = TDActivityRewardTable.GetData(id);
 
                 if (data.conditonValue <= prestigeLevel)
                 {

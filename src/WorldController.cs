@@ -624,6 +624,7 @@ namespace SydaTia.Game
 			{
 				float time = TDKnifeEnduranceTable.GetAutoTime(TSingleton<GameDataMgr>.S.GetPlayerInfoData().knifeEnduranceLevel);
 				m_AutoCutTime = time;
+				EventSystem.S.Send(EventID.OnRefreshClick);
 
 				m_KnifeController.StartBoostMove();
 

@@ -1,0 +1,50 @@
+namespace SydaTia.Game
+{
+    /// <summary>
+    /// Keys of the game's events on the EventSystem.
+    /// </summary>
+    public enum EventID
+    {
+        OnAddCoinNum,
+        OnAddDiamondNum,
+        OnShowCoinNum,
+        OnShowGarageKitCoinNum,
+        OnBoostSpeedStart,
+        OnBoostSpeedEnd,
+        OnBoostValueStart,
+        OnBoostValueEnd,
+        OnBoostCriticStart,
+        OnBoostCriticEnd,
+        OnUpgradePrestigeLevel,
+        OnMainGameBtnPointDown,
+        OnMainGameBtnPointUp,
+        OnFlyBoxDestroyed,
+        OnCutObj,
+        OnCutNextObj,
+        OnTrialStart,
+        OnTrialEnd,
+        OnGetBoxMoney,
+        OnGetBigBoxMoneyAndDiamond,
+        OnWatchedAd,
+        OnWatchNewAD,
+        OnNoThxBtnClicked,
+        OnDailyBuffMgrInited,
+        OnGarageKitBtnClicked,
+        OnGarageKitUnlock,
+        OnEnterSpecialEvent,
+        OnExitSpecialEvent,
+        OnSpecialEventStart,
+        OnSpecialEventEnd,
+        OnSkillLevelUp,
+        OnRefreshClick,
+        OnScoreIs50,
+        OnScrollStart,
+        OnScrollEnd,
+        OnGoldStateIn,
+        OnChangeFood,
+        OnNewItemSelected,
+        OnAchievementDone,
+        OnUpdateLoadProgress,
+        OnUpgradeKinfeSpeedLevel,
+    }
+}

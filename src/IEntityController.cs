@@ -1,0 +1,10 @@
+namespace SydaTia.Game
+{
+    public interface IEntityController
+    {
+        void Init();
+        void Release();
+        void Reset();
+        void Update();
+    }
+}

@@ -1,0 +1,77 @@
+using System;
+using Qarth;
+
+namespace SydaTia.Game
+{
+    /// <summary>
+    /// Shows one upgrade button's data on its view and passes its clicks on. The click action
+    /// does the upgrade; the button then shows the new level.
+    /// </summary>
+    public class MainGameButtonController
+    {
+        private readonly MainGameButtonView m_View;
+        private readonly MainGameButtonData m_Data;
+        private readonly Action m_OnClick;
+
+        public MainGameButtonController(MainGameButtonView view, MainGameButtonData data, Action onClick)
+        {
+            m_View = view;
+            m_Data = data;
+            m_OnClick = onClick;
+            m_View.Button.onClick.AddListener(OnClick);
+            Refresh(true);
+        }
+
+        public double GetUpgradeCost()
+        {
+            return m_Data.GetUpgradeCost();
+        }
+
+        /// <summary>
+        /// Reads the level again and rewrites the button. Unless isReset (a prestige or an event
+        /// switch), a level that reaches a big upgrade plays the big-upgrade effect.
+        /// </summary>
+        public void Refresh(bool isReset)
+        {
+            int lastLevel = m_Data.GetLevel();
+            m_Data.SetLevel();
+
+            m_View.NameText.text = m_Data.GetName();
+            m_View.LevelText.text = "Lv." + m_Data.GetLevel();
+            m_View.ValueText.text = m_Data.GetValueStr();
+            bool buffActive = m_Data.GetBuffEnum() != BuffEnum.None && TSingleton<DailyBuffMgr>.S.IsBuffActive(m_Data.GetBuffEnum());
+            m_View.NextValueText.text = buffActive ? m_Data.GetBuffText() : "";
+            m_View.UpgradeCostText.text = IsMaxLevel() ? "MAX" : StringHelper.MinifyFormat(m_Data.GetUpgradeCost());
+
+            float progress = m_Data.GetBigUpgradeProgress();
+            m_View.ProgressBar.fillAmount = progress;
+            if (!isReset && m_Data.GetLevel() > lastLevel && progress >= 1f)
+            {
+                m_View.BigUpdateEffect.AnimationState.SetAnimation(0, "animation", false);
+            }
+
+            RefreshBtnBg(true);
+        }
+
+        /// <summary>
+        /// The background and the arrow show whether the coins cover the next level.
+        /// </summary>
+        public void RefreshBtnBg(bool force)
+        {
+            bool canUpgrade = !IsMaxLevel() && TSingleton<GameDataMgr>.S.GetPlayerInfoData().GetCoinNum() >= m_Data.GetUpgradeCost();
+            m_View.BtnImage.sprite = TSingleton<SpriteLoader>.S.GetSpriteByName(canUpgrade ? "maingame_btn_enable" : "maingame_btn_disable");
+            m_View.ArrowImage.enabled = canUpgrade;
+        }
+
+        private bool IsMaxLevel()
+        {
+            return m_Data.GetLevel() >= m_Data.GetMaxLevel();
+        }
+
+        private void OnClick()
+        {
+            m_OnClick();
+            Refresh(false);
+        }
+    }
+}

@@ -1,0 +1,8 @@
+namespace SydaTia.Game
+{
+    public enum ShopItemType
+    {
+        Food,
+        Knife,
+    }
+}

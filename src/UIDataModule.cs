@@ -1,0 +1,20 @@
+using Qarth;
+
+namespace SydaTia.Game
+{
+    /// <summary>
+    /// Says which view each panel id opens. Ids left out (settings, rank, battle, fade, logo, the
+    /// trial-finish panels) have no view in this game.
+    /// </summary>
+    public class UIDataModule : AbstractModule
+    {
+        protected override void OnComAwake()
+        {
+            UIMgr.SetPanelView(UIID.MainGamePanel, "UI/MainGamePanel");
+            UIMgr.SetPanelView(UIID.ToastPanel, "UI/ToastPanel");
+            UIMgr.SetPanelView(UIID.TipsPanel, "UI/ToastPanel");
+            UIMgr.SetPanelView(UIID.ConfirmPanel, "UI/ConfirmPanel");
+            UIMgr.SetPanelView(UIID.EffectActivePanel, "UI/ConfirmPanel");
+        }
+    }
+}
