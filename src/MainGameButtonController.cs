@@ -5,7 +5,8 @@ namespace SydaTia.Game
 {
     /// <summary>
     /// Shows one upgrade button's data on its view and passes its clicks on. The click action
-    /// does the upgrade; the button then shows the new level.
+    /// does the upgrade; whatever raises the skill's level (a click, a free upgrade, a wheel
+    /// prize), the button then shows the new level.
     /// </summary>
     public class MainGameButtonController
     {
@@ -18,7 +19,8 @@ namespace SydaTia.Game
             m_View = view;
             m_Data = data;
             m_OnClick = onClick;
-            m_View.Button.onClick.AddListener(OnClick);
+            m_View.Button.onClick.AddListener(() => m_OnClick());
+            EventSystem.S.Register(EventID.OnSkillLevelUp, HandleEvent);
             Refresh(true);
         }
 
@@ -68,10 +70,12 @@ namespace SydaTia.Game
             return m_Data.GetLevel() >= m_Data.GetMaxLevel();
         }
 
-        private void OnClick()
+        private void HandleEvent(int key, params object[] param)
         {
-            m_OnClick();
-            Refresh(false);
+            if ((SkillType)param[0] == m_Data.GetSkillEnum())
+            {
+                Refresh(false);
+            }
         }
     }
 }
