@@ -19,6 +19,11 @@ namespace SydaTia.Game
         public const float SPEED_BOOST_FACTOR = 2f;
         public const float VALUE_BOOST_FACTOR = 2f;
         public const float CRITIC_BOOST_FACTOR = 2f;
+        /// <summary>
+        /// How long a new food takes to slide into place (WorldController's move time); the knife
+        /// waits for it.
+        /// </summary>
+        public const float SLIDE_TIME = 1.5f;
 
         private readonly KnifeView m_View;
         private GameObject m_Model;
@@ -26,10 +31,13 @@ namespace SydaTia.Game
         private float m_CutTimer;
         private float m_CutDepth;
         private bool m_IsCutting;
+        private GameObject m_CutObj;
+        private float m_SlideTime;
 
         public KnifeController(KnifeView view)
         {
             m_View = view;
+            EventSystem.S.Register(EventID.OnTrialStart, HandleEvent);
         }
 
         public void Init()
@@ -64,11 +72,14 @@ namespace SydaTia.Game
         }
 
         /// <summary>
-        /// A tap: the knife strikes at once.
+        /// A tap: a knife at rest strikes at once; a cutting knife keeps its pace.
         /// </summary>
         public void StartBoostMove()
         {
-            m_CutTimer = float.MaxValue;
+            if (!m_IsCutting)
+            {
+                m_CutTimer = float.MaxValue;
+            }
         }
 
         /// <summary>
@@ -83,7 +94,14 @@ namespace SydaTia.Game
         public void Update()
         {
             WorldController world = TSingleton<WorldController>.S;
-            m_IsCutting = world.GetKnifeAutoCutTime() > 0 && world.CurCutObj != null && world.GetCutFoodType() == FoodType.Food;
+            if (world.CurCutObj != m_CutObj)
+            {
+                m_CutObj = world.CurCutObj;
+                m_CutDepth = 0f;
+                m_SlideTime = SLIDE_TIME;
+            }
+            m_SlideTime -= Time.deltaTime;
+            m_IsCutting = world.GetKnifeAutoCutTime() > 0 && m_CutObj != null && world.GetCutFoodType() == FoodType.Food && m_SlideTime <= 0f;
             if (!m_IsCutting)
             {
                 m_CutTimer = 0f;
@@ -150,6 +168,17 @@ namespace SydaTia.Game
             return coins;
         }
 
+        /// <summary>
+        /// A knife on trial takes the place of the knife in use until the trial ends.
+        /// </summary>
+        private void HandleEvent(int key, params object[] param)
+        {
+            if ((ShopItemType)param[0] == ShopItemType.Knife)
+            {
+                ChangeModel(Object.Instantiate(Resources.Load(TDShopConfigTable.GetPrefabName((int)param[1]))) as GameObject);
+            }
+        }
+
         private void Cut()
         {
             PlayerInfoData data = TSingleton<GameDataMgr>.S.GetPlayerInfoData();
@@ -165,7 +194,6 @@ namespace SydaTia.Game
             m_CutDepth += TDFoodSizeTable.GetCutWidth(data.GetCutWidthLevel());
             if (m_CutDepth >= FOOD_LENGTH)
             {
-                m_CutDepth = 0f;
                 TSingleton<GameDataMgr>.S.GetStaticsData().AddFoodCutCount();
                 TSingleton<AchievementMgr>.S.OnCutFood();
                 EventSystem.S.Send(EventID.OnScoreIs50);

@@ -16,6 +16,14 @@ namespace SydaTia.Game
             UIMgr.SetPanelView(UIID.TipsPanel, "UI/ToastPanel");
             UIMgr.SetPanelView(UIID.ConfirmPanel, "UI/ConfirmPanel");
             UIMgr.SetPanelView(UIID.EffectActivePanel, "UI/ConfirmPanel");
+            UIMgr.SetPanelView(UIID.BoxRewardMoneyPanel, "UI/BoxRewardMoneyPanel");
+            UIMgr.SetPanelView(UIID.BoxRewardMoneyPanelNew, "UI/BoxRewardMoneyPanelNew");
+            UIMgr.SetPanelView(UIID.BoxWheelPanel, "UI/WheelPanel");
+            UIMgr.SetPanelView(UIID.BoxWheelPanelNew, "UI/WheelPanelNew");
+            UIMgr.SetPanelView(UIID.BoxTryNewPanel, "UI/BoxTryNewPanel");
+            UIMgr.SetPanelView(UIID.BoxTryNewPanelNew, "UI/BoxTryNewPanelNew");
+            UIMgr.SetPanelView(UIID.NineBoxPanel, "UI/NineBoxPanel");
+            UIMgr.SetPanelView(UIID.BigBoxPanel, "UI/BigBoxPanel");
         }
     }
 }

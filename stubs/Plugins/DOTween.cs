@@ -165,13 +165,21 @@ namespace DG.Tweening
             return new Sequence();
         }
 
+        static DOTween()
+        {
+            Player.OnReset += () =>
+            {
+                s_Tweens.Clear();
+                s_Hooked = false;
+            };
+        }
+
         internal static void Add(Tween tween)
         {
             if (!s_Hooked)
             {
                 s_Hooked = true;
                 Player.OnFrame += Update;
-                Player.OnReset += () => s_Tweens.Clear();
             }
             s_Tweens.Add(tween);
         }

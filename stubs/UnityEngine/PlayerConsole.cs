@@ -144,9 +144,9 @@ namespace UnityEngine
         {
             GameObject go = Find(path);
             Button button = go == null ? null : go.GetComponent<Button>();
-            if (go == null || !go.activeInHierarchy)
+            if (go == null || !IsShown(go.transform))
             {
-                Print("error: no active object at " + path);
+                Print("error: no shown object at " + path);
             }
             else if (button == null || !button.interactable)
             {
@@ -166,9 +166,9 @@ namespace UnityEngine
         private static void Tap(string path)
         {
             GameObject target = path == null ? null : Find(path);
-            if (path != null && (target == null || !target.activeInHierarchy))
+            if (path != null && (target == null || !IsShown(target.transform)))
             {
-                Print("error: no active object at " + path);
+                Print("error: no shown object at " + path);
                 return;
             }
             bool overUI = target != null && IsUI(target.transform);
@@ -178,6 +178,19 @@ namespace UnityEngine
             Guard(() => EasyTouch.Tap(gesture));
             Physics.s_TapTarget = null;
             Frame();
+        }
+
+        /// <summary>
+        /// Active, and not shrunk to nothing by a zero scale on it or above it.
+        /// </summary>
+        private static bool IsShown(Transform t)
+        {
+            return t.gameObject.activeInHierarchy && IsUnscaled(t);
+        }
+
+        private static bool IsUnscaled(Transform t)
+        {
+            return t == null || (t.localScale.x != 0f && t.localScale.y != 0f && IsUnscaled(t.parent));
         }
 
         private static bool IsUI(Transform t)
@@ -246,7 +259,7 @@ namespace UnityEngine
 
         private static void PrintUI(GameObject go, string path)
         {
-            if (!go.activeInHierarchy)
+            if (!IsShown(go.transform))
             {
                 return;
             }

@@ -8,6 +8,7 @@
 //   Type     the component to put there     xN     the length of an array or list
 //   +Type    one more component there       >Type  a child object carrying that component
 //   ^        wrap the object in a parent    =v     a value for a plain field
+//   @field   put the object under the object made for that field (a sibling field)
 // A serialized field that no line names gets a child object named after it, carrying the
 // field's type; a Button also gets an Image and a child Text, as Unity's default button does.
 using System;
@@ -25,6 +26,8 @@ namespace UnityEngine
         private static readonly Dictionary<string, GameObject> s_Cache = new Dictionary<string, GameObject>();
         private static readonly Dictionary<string, Type> s_Types = new Dictionary<string, Type>();
         private static int s_Building;
+        private static readonly Dictionary<string, GameObject> s_Made = new Dictionary<string, GameObject>();
+        private static readonly List<KeyValuePair<GameObject, string>> s_Moves = new List<KeyValuePair<GameObject, string>>();
 
         internal static bool IsBuilding
         {
@@ -73,11 +76,17 @@ namespace UnityEngine
                     AddWithDefaults(root, ResolveType(typeName));
                 }
                 Fill(root, root, "", rules, 0);
+                foreach (KeyValuePair<GameObject, string> move in s_Moves)
+                {
+                    move.Key.transform.SetParentInternal(s_Made[move.Value].transform, false);
+                }
                 return root;
             }
             finally
             {
                 s_Building--;
+                s_Made.Clear();
+                s_Moves.Clear();
             }
         }
 
@@ -122,7 +131,15 @@ namespace UnityEngine
             string nested = prefix + field.Name + ".";
             if (elementType == fieldType)
             {
-                field.SetValue(component, Create(elementType, field.Name, owner, root, nested, rule, rules, depth));
+                object made = Create(elementType, field.Name, owner, root, nested, rule, rules, depth);
+                field.SetValue(component, made);
+                GameObject go = made is GameObject ? (GameObject)made : ((Component)made).gameObject;
+                s_Made[prefix + field.Name] = go;
+                string under = Token(rule, "@");
+                if (under != null)
+                {
+                    s_Moves.Add(new KeyValuePair<GameObject, string>(go.transform.parent == owner.transform ? go : go.transform.parent.gameObject, prefix + under));
+                }
                 return;
             }
             string count = Token(rule, "x");

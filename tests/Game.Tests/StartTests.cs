@@ -54,8 +54,8 @@ namespace Game.Tests
             using (GameRun game = new GameRun())
             {
                 Assert.Equal("error: unknown command jump\n", game.Run("jump").Replace("\r", ""));
-                Assert.Equal("error: no active object at MainGamePanel/m_Nothing\n", game.Run("click MainGamePanel/m_Nothing").Replace("\r", ""));
-                Assert.StartsWith("error: no active object", game.Run("click MainGamePanel/m_BoostSpeedTimeObj"));
+                Assert.Equal("error: no shown object at MainGamePanel/m_Nothing\n", game.Run("click MainGamePanel/m_Nothing").Replace("\r", ""));
+                Assert.StartsWith("error: no shown object", game.Run("click MainGamePanel/m_BoostSpeedTimeObj"));
                 Assert.Equal("\"0\"", game.Ui("MainGamePanel/m_CoinNumText"));
             }
         }
