@@ -57,7 +57,7 @@ namespace Game.Tests
             {
                 game.Run("wait 2", "tap MainGamePanel/m_CoinNumText", "wait 3");
                 Assert.Equal(0, Player.GetCoinNum());
-                Assert.Equal("fill=0.00", game.Ui("MainGamePanel/m_ClickProgressBar2"));
+                Assert.Equal("fill=0.00", game.Ui("MainGamePanel/m_ClickProgressObj2/m_ClickProgressBar2"));
             }
         }
 
@@ -95,7 +95,7 @@ namespace Game.Tests
                 {
                     game.Run("tap");
                 }
-                Assert.Equal("fill=0.33", game.Ui("MainGamePanel/m_ClickProgressBar2"));
+                Assert.Equal("fill=0.33", game.Ui("MainGamePanel/m_ClickProgressObj2/m_ClickProgressBar2"));
                 Assert.DoesNotContain("GoldBox", game.Run("world"));
                 game.Run("tap");
                 Assert.Contains("GoldBox(Clone) (0.00, 0.17, 9.00)", game.Run("world"));
@@ -107,7 +107,7 @@ namespace Game.Tests
                 Assert.Equal(2, TSingleton<GoldBoxMgr>.S.type);
                 Assert.Equal(1, Player.clickRewardTime);
                 game.Run("tap");
-                Assert.Equal("fill=0.00", game.Ui("MainGamePanel/m_ClickProgressBar2"));
+                Assert.Equal("fill=0.00", game.Ui("MainGamePanel/m_ClickProgressObj2/m_ClickProgressBar2"));
             }
         }
 
