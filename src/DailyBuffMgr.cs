@@ -7,12 +7,13 @@ namespace SydaTia.Game
     /// <summary>
     /// Each day has one buff from the DailyBuffConfig table (the rows take turns by date). Every
     /// rewarded ad counts toward it; once ADUnlockCount ads are watched that day, the buff is
-    /// active until the day ends. The count is kept in PlayerPrefs.
+    /// active until the day ends. The day's buff and count are kept in PlayerPrefs.
     /// </summary>
     public class DailyBuffMgr : TSingleton<DailyBuffMgr>
     {
         private const string DAY_KEY = "DailyBuffDay";
         private const string AD_COUNT_KEY = "DailyBuffAdCount";
+        private const string BUFF_ID_KEY = "DailyBuffId";
 
         private TDDailyBuffConfig m_Buff;
         private int m_AdCount;
@@ -24,9 +25,10 @@ namespace SydaTia.Game
             {
                 PlayerPrefs.SetInt(DAY_KEY, today);
                 PlayerPrefs.SetInt(AD_COUNT_KEY, 0);
+                PlayerPrefs.SetInt(BUFF_ID_KEY, TDDailyBuffConfigTable.dataList[today % TDDailyBuffConfigTable.count].buffID);
             }
             m_AdCount = PlayerPrefs.GetInt(AD_COUNT_KEY, 0);
-            m_Buff = TDDailyBuffConfigTable.dataList[today % TDDailyBuffConfigTable.count];
+            m_Buff = TDDailyBuffConfigTable.GetData(PlayerPrefs.GetInt(BUFF_ID_KEY, 0));
             EventSystem.S.Send(EventID.OnDailyBuffMgrInited);
         }
 

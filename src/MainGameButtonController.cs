@@ -6,7 +6,8 @@ namespace SydaTia.Game
     /// <summary>
     /// Shows one upgrade button's data on its view and passes its clicks on. The click action
     /// does the upgrade; whatever raises the skill's level (a click, a free upgrade, a wheel
-    /// prize), the button then shows the new level.
+    /// prize), the button then shows the new level. A watched ad can turn the daily buff on, which
+    /// may change the cost and the buff text, so the button is rewritten then too.
     /// </summary>
     public class MainGameButtonController
     {
@@ -21,6 +22,7 @@ namespace SydaTia.Game
             m_OnClick = onClick;
             m_View.Button.onClick.AddListener(() => m_OnClick());
             EventSystem.S.Register(EventID.OnSkillLevelUp, HandleEvent);
+            EventSystem.S.Register(EventID.OnWatchedAd, HandleEvent);
             Refresh(true);
         }
 
@@ -72,7 +74,11 @@ namespace SydaTia.Game
 
         private void HandleEvent(int key, params object[] param)
         {
-            if ((SkillType)param[0] == m_Data.GetSkillEnum())
+            if ((EventID)key == EventID.OnWatchedAd)
+            {
+                Refresh(true);
+            }
+            else if ((SkillType)param[0] == m_Data.GetSkillEnum())
             {
                 Refresh(false);
             }
