@@ -11,6 +11,7 @@ namespace SydaTia.Game
         protected override void OnComAwake()
         {
             UIMgr.SetPanelView(UIID.MainGamePanel, "UI/MainGamePanel");
+            UIMgr.SetPanelView(UIID.OfflinePanel, "UI/OfflineRewardPanel");
             UIMgr.SetPanelView(UIID.PopSkillPanel, "UI/PopSkillPanel");
             UIMgr.SetPanelView(UIID.ToastPanel, "UI/ToastPanel");
             UIMgr.SetPanelView(UIID.TipsPanel, "UI/ToastPanel");

@@ -1,0 +1,99 @@
+using System;
+using Qarth;
+using SydaTia.Game;
+using Xunit;
+
+namespace Game.Tests
+{
+    public class OfflineTests
+    {
+        private static PlayerInfoData Player
+        {
+            get { return TSingleton<GameDataMgr>.S.GetPlayerInfoData(); }
+        }
+
+        private static string SecondsAgo(int seconds)
+        {
+            return ((long)(DateTime.Now - new DateTime(1970, 1, 1)).TotalSeconds - seconds).ToString();
+        }
+
+        /// <summary>
+        /// Starts again as if the player had been away that long.
+        /// </summary>
+        private static void ComeBackAfter(GameRun game, int seconds)
+        {
+            Player.lastPlayTime = SecondsAgo(seconds);
+            game.Restart();
+        }
+
+        [Theory]
+        [InlineData("OfflinePanel/m_CloseBtn", 0, 400)]
+        [InlineData("OfflinePanel/m_AdRateBtn", 0, 800)]
+        [InlineData("OfflinePanel/m_DiamondRateBtn", 20, 1200)]
+        public void AfterTwoMinutesAwayTheOfflinePanelPaysForTheTimeAway(string button, int diamondsSpent, double coins)
+        {
+            using (GameRun game = new GameRun())
+            {
+                Player.AddDiamondNum(25);
+                ComeBackAfter(game, 600);
+                Assert.Equal("\"00:10:00\"", game.Ui("OfflinePanel/m_TimeText"));
+                Assert.StartsWith("\"40", game.Ui("OfflinePanel/m_MoneyText"));
+                game.Run("click " + button, "wait 1");
+                Assert.Null(game.Ui("OfflinePanel/m_TimeText"));
+                Assert.InRange(Player.GetCoinNum(), coins, coins * 1.005);
+                Assert.Equal(25 - diamondsSpent, Player.GetDiamondNum());
+                double paid = Player.GetCoinNum();
+                game.Run("wait 5");
+                Assert.Equal(paid, Player.GetCoinNum());
+            }
+        }
+
+        [Fact]
+        public void WithFewerThanTwentyDiamondsTheDiamondButtonSpendsNothing()
+        {
+            using (GameRun game = new GameRun())
+            {
+                Player.AddDiamondNum(19);
+                ComeBackAfter(game, 600);
+                game.Run("click OfflinePanel/m_DiamondRateBtn");
+                Assert.Equal("\"Not enough diamonds\"", game.Ui("ToastPanel/m_MessageText"));
+                Assert.Equal(19, Player.GetDiamondNum());
+                Assert.Equal(0, Player.GetCoinNum());
+                Assert.NotNull(game.Ui("OfflinePanel/m_TimeText"));
+            }
+        }
+
+        [Fact]
+        public void UnderTwoMinutesAwayNoPanelOpens()
+        {
+            using (GameRun game = new GameRun())
+            {
+                ComeBackAfter(game, 100);
+                Assert.Null(game.Ui("OfflinePanel/m_TimeText"));
+            }
+        }
+
+        [Fact]
+        public void TheTimeAwayIsCappedByTheOfflineTimeLevel()
+        {
+            using (GameRun game = new GameRun())
+            {
+                ComeBackAfter(game, 5 * 3600);
+                Assert.Equal("\"01:50:00\"", game.Ui("OfflinePanel/m_TimeText"));
+                Assert.Equal("\"4.4K\"", game.Ui("OfflinePanel/m_MoneyText"));
+            }
+        }
+
+        [Fact]
+        public void ComingBackFromTheBackgroundChecksAgain()
+        {
+            using (GameRun game = new GameRun())
+            {
+                game.Run("wait 3", "pause");
+                Player.lastPlayTime = SecondsAgo(300);
+                game.Run("resume");
+                Assert.Equal("\"00:05:00\"", game.Ui("OfflinePanel/m_TimeText"));
+            }
+        }
+    }
+}
