@@ -27,6 +27,8 @@ namespace SydaTia.Game
             m_Id = id;
             m_Panel = panel;
             m_Icon.sprite = TSingleton<SpriteLoader>.S.GetSpriteByName("ach_item_" + id);
+            m_LockImg.sprite = TSingleton<SpriteLoader>.S.GetSpriteByName("ach_lock");
+            m_SelectImg.sprite = TSingleton<SpriteLoader>.S.GetSpriteByName("ach_select");
             CheckUnlock(isDone);
             m_SelectImg.enabled = false;
             m_Btn.onClick.AddListener(() =>

@@ -72,6 +72,7 @@ namespace SydaTia.Game
             if (!unlockedFoodIds.Contains(id))
             {
                 unlockedFoodIds.Add(id);
+                TSingleton<AchievementMgr>.S.OnUnlockFood(id);
             }
             SetDataDirty();
             if (select)
@@ -85,6 +86,7 @@ namespace SydaTia.Game
             if (!unlockedKnifeIds.Contains(id))
             {
                 unlockedKnifeIds.Add(id);
+                TSingleton<AchievementMgr>.S.OnUnlockKnife(id);
             }
             SetDataDirty();
             if (select)

@@ -12,6 +12,7 @@ namespace SydaTia.Game
         {
             UIMgr.SetPanelView(UIID.MainGamePanel, "UI/MainGamePanel");
             UIMgr.SetPanelView(UIID.OfflinePanel, "UI/OfflineRewardPanel");
+            UIMgr.SetPanelView(UIID.AchievementPanelMod, "UI/AchievementPanel");
             UIMgr.SetPanelView(UIID.PopSkillPanel, "UI/PopSkillPanel");
             UIMgr.SetPanelView(UIID.ToastPanel, "UI/ToastPanel");
             UIMgr.SetPanelView(UIID.TipsPanel, "UI/ToastPanel");

@@ -200,7 +200,8 @@ namespace UnityEngine
 
         /// <summary>
         /// Object names joined by '/', from a top-level object or one of its children (a panel
-        /// under the UI root, a world object under the start object). The last match wins.
+        /// under the UI root, a world object under the start object); "name#i" picks one of
+        /// siblings that share a name. Otherwise the last match wins.
         /// </summary>
         internal static GameObject Find(string path)
         {
@@ -234,13 +235,38 @@ namespace UnityEngine
             GameObject match = null;
             foreach (Transform child in from.transform.m_Children)
             {
-                GameObject below = child.name == names[index] ? Descend(child.gameObject, names, index + 1) : null;
+                GameObject below = PathName(child) == names[index] || child.name == names[index] ? Descend(child.gameObject, names, index + 1) : null;
                 if (below != null)
                 {
                     match = below;
                 }
             }
             return match;
+        }
+
+        /// <summary>
+        /// The name, with "#i" (its number among them from 0) where siblings share it.
+        /// </summary>
+        private static string PathName(Transform t)
+        {
+            if (t.parent == null)
+            {
+                return t.name;
+            }
+            int index = 0;
+            int count = 0;
+            foreach (Transform sibling in t.parent.m_Children)
+            {
+                if (sibling.name == t.name)
+                {
+                    if (sibling == t)
+                    {
+                        index = count;
+                    }
+                    count++;
+                }
+            }
+            return count > 1 ? t.name + "#" + index : t.name;
         }
 
         private static void PrintUI()
@@ -310,7 +336,7 @@ namespace UnityEngine
             }
             foreach (Transform child in go.transform.m_Children.ToArray())
             {
-                PrintUI(child.gameObject, path + "/" + child.name);
+                PrintUI(child.gameObject, path + "/" + PathName(child));
             }
         }
 
@@ -320,7 +346,7 @@ namespace UnityEngine
             {
                 foreach (Transform child in s_StartObject.transform.m_Children.ToArray())
                 {
-                    PrintWorld(child, child.name);
+                    PrintWorld(child, PathName(child));
                 }
             }
         }
@@ -332,7 +358,7 @@ namespace UnityEngine
                 Print(path + " " + t.position);
                 foreach (Transform child in t.m_Children.ToArray())
                 {
-                    PrintWorld(child, path + "/" + child.name);
+                    PrintWorld(child, path + "/" + PathName(child));
                 }
             }
         }

@@ -9,6 +9,7 @@
 //   +Type    one more component there       >Type  a child object carrying that component
 //   ^        wrap the object in a parent    =v     a value for a plain field
 //   @field   put the object under the object made for that field (a sibling field)
+//   &path    the view at path itself (a prefab the code instantiates), not a child
 // A serialized field that no line names gets a child object named after it, carrying the
 // field's type; a Button also gets an Image and a child Text, as Unity's default button does.
 using System;
@@ -26,8 +27,8 @@ namespace UnityEngine
         private static readonly Dictionary<string, GameObject> s_Cache = new Dictionary<string, GameObject>();
         private static readonly Dictionary<string, Type> s_Types = new Dictionary<string, Type>();
         private static int s_Building;
-        private static readonly Dictionary<string, GameObject> s_Made = new Dictionary<string, GameObject>();
-        private static readonly List<KeyValuePair<GameObject, string>> s_Moves = new List<KeyValuePair<GameObject, string>>();
+        private static Dictionary<string, GameObject> s_Made;
+        private static List<KeyValuePair<GameObject, string>> s_Moves;
 
         internal static bool IsBuilding
         {
@@ -68,6 +69,10 @@ namespace UnityEngine
                 rules[specs[i][0]] = specs[i];
             }
             s_Building++;
+            Dictionary<string, GameObject> outerMade = s_Made;
+            List<KeyValuePair<GameObject, string>> outerMoves = s_Moves;
+            s_Made = new Dictionary<string, GameObject>();
+            s_Moves = new List<KeyValuePair<GameObject, string>>();
             try
             {
                 GameObject root = new GameObject(name, true);
@@ -85,8 +90,8 @@ namespace UnityEngine
             finally
             {
                 s_Building--;
-                s_Made.Clear();
-                s_Moves.Clear();
+                s_Made = outerMade;
+                s_Moves = outerMoves;
             }
         }
 
@@ -128,6 +133,13 @@ namespace UnityEngine
                 field.SetValue(component, elementType == typeof(GameObject) ? (object)root : root.GetComponent(elementType));
                 return;
             }
+            string asset = Token(rule, "&");
+            if (asset != null)
+            {
+                GameObject view = Load(asset);
+                field.SetValue(component, elementType == typeof(GameObject) ? (object)view : view.GetComponent(elementType));
+                return;
+            }
             string nested = prefix + field.Name + ".";
             if (elementType == fieldType)
             {
@@ -160,9 +172,10 @@ namespace UnityEngine
             field.SetValue(component, items);
         }
 
-        private static object Create(Type type, string name, GameObject owner, GameObject root, string prefix,
+        private static object Create(Type fieldType, string name, GameObject owner, GameObject root, string prefix,
             string[] rule, Dictionary<string, string[]> rules, int depth)
         {
+            Type type = fieldType;
             GameObject go = new GameObject(name, true);
             Transform parent = owner.transform;
             if (Token(rule, "^") != null)
@@ -186,6 +199,10 @@ namespace UnityEngine
             if (type != typeof(GameObject))
             {
                 result = typeof(Transform).IsAssignableFrom(type) ? go.transform : AddWithDefaults(go, type);
+            }
+            if (fieldType == typeof(GameObject))
+            {
+                result = go;
             }
             if (rule != null)
             {

@@ -46,7 +46,9 @@ namespace Game.Tests
                 Assert.Equal(1, TSingleton<GameDataMgr>.S.GetStaticsData().allFoodCutCount);
                 Assert.Contains("CutSpawnedObjRoot/CutObj1_CarrotYellow(Clone)", game.Run("world"));
                 game.Run("wait 2");
-                Assert.Matches(new Regex("\\nCutObj1_CarrotYellow\\(Clone\\) \\(0.00, 0.17, 0.00\\)\\s+CutObj1_CarrotYellow\\(Clone\\) \\(0.00, 0.17, 9.00\\)"), game.Run("world"));
+                string world = game.Run("world");
+                Assert.Contains("\nCutObj1_CarrotYellow(Clone)#0 (0.00, 0.17, 0.00)", world);
+                Assert.Contains("\nCutObj1_CarrotYellow(Clone)#1 (0.00, 0.17, 9.00)", world);
             }
         }
 

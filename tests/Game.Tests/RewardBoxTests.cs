@@ -41,7 +41,7 @@ namespace Game.Tests
             using (GameRun game = new GameRun())
             {
                 TMonoSingleton<UIMgr>.S.OpenTopPanel(UIID.BoxWheelPanelNew);
-                Assert.StartsWith("\"+", game.Ui("BoxWheelPanelNew/m_View/m_WheelItemRoot/m_NodePrefeb(Clone)/m_RewardText"));
+                Assert.StartsWith("\"+", game.Ui("BoxWheelPanelNew/m_View/m_WheelItemRoot/m_NodePrefeb(Clone)#0/m_RewardText"));
                 game.Run("click BoxWheelPanelNew/m_View/m_AdWheelBtn");
                 Assert.DoesNotContain("[ads]", game.Run("wait 1", "click BoxWheelPanelNew/m_WheelBgBtn"));
                 Assert.Null(game.Ui("EffectActivePanel/m_ContentText"));

@@ -29,8 +29,8 @@ namespace Game.Tests
                 string world = game.Run("world");
                 Assert.Contains("Table1(Clone)", world);
                 Assert.Contains("Knife(Clone)/Knife1(Clone)", world);
-                Assert.Contains("CutObj1_CarrotYellow(Clone) (0.00, 0.17, 0.00)", world);
-                Assert.Contains("CutObj1_CarrotYellow(Clone) (0.00, 0.17, 9.00)", world);
+                Assert.Contains("CutObj1_CarrotYellow(Clone)#0 (0.00, 0.17, 0.00)", world);
+                Assert.Contains("CutObj1_CarrotYellow(Clone)#1 (0.00, 0.17, 9.00)", world);
             }
         }
 
