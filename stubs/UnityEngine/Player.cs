@@ -44,6 +44,7 @@ namespace UnityEngine
         /// </summary>
         private static GameObject Boot(Type startScript, string dataPath, int seed)
         {
+            System.Globalization.CultureInfo.CurrentCulture = System.Globalization.CultureInfo.InvariantCulture;
             Application.persistentDataPath = System.IO.Path.GetFullPath(dataPath);
             System.IO.Directory.CreateDirectory(Application.persistentDataPath);
             PlayerPrefs.Load();

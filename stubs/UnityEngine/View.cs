@@ -1,7 +1,8 @@
 // Stand-in for Unity prefabs: builds a view (a GameObject tree to instantiate) from a plain layout
 // file, Resources/<path>.view.
 //
-// The first line names the root's components. Each further line is "field spec...", where field
+// The first line names the root's components (>Type: a child carrying that component). Each
+// further line is "field spec...", where field
 // is a serialized field of a component (dotted for fields of the objects made for other fields)
 // and spec is any of:
 //   -        leave the field empty          .      the root object itself
@@ -78,7 +79,16 @@ namespace UnityEngine
                 GameObject root = new GameObject(name, true);
                 foreach (string typeName in specs[0])
                 {
-                    AddWithDefaults(root, ResolveType(typeName));
+                    if (typeName.StartsWith(">"))
+                    {
+                        GameObject child = new GameObject(typeName.Substring(1), true);
+                        child.transform.SetParentInternal(root.transform, false);
+                        AddWithDefaults(child, ResolveType(typeName.Substring(1)));
+                    }
+                    else
+                    {
+                        AddWithDefaults(root, ResolveType(typeName));
+                    }
                 }
                 Fill(root, root, "", rules, 0);
                 foreach (KeyValuePair<GameObject, string> move in s_Moves)

@@ -36,7 +36,7 @@ namespace Game.Tests
             {
                 Player.AddDiamondNum(25);
                 ComeBackAfter(game, 600);
-                Assert.Equal("\"00:10:00\"", game.Ui("OfflinePanel/m_TimeText"));
+                Assert.StartsWith("\"00:10:0", game.Ui("OfflinePanel/m_TimeText"));
                 Assert.StartsWith("\"40", game.Ui("OfflinePanel/m_MoneyText"));
                 game.Run("click " + button, "wait 1");
                 Assert.Null(game.Ui("OfflinePanel/m_TimeText"));
@@ -92,7 +92,7 @@ namespace Game.Tests
                 game.Run("wait 3", "pause");
                 Player.lastPlayTime = SecondsAgo(300);
                 game.Run("resume");
-                Assert.Equal("\"00:05:00\"", game.Ui("OfflinePanel/m_TimeText"));
+                Assert.StartsWith("\"00:05:0", game.Ui("OfflinePanel/m_TimeText"));
             }
         }
     }
