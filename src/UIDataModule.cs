@@ -13,6 +13,8 @@ namespace SydaTia.Game
             UIMgr.SetPanelView(UIID.MainGamePanel, "UI/MainGamePanel");
             UIMgr.SetPanelView(UIID.OfflinePanel, "UI/OfflineRewardPanel");
             UIMgr.SetPanelView(UIID.AchievementPanelMod, "UI/AchievementPanel");
+            UIMgr.SetPanelView(UIID.UpgradePrestigePanel, "UI/UpgradePrestigePanel");
+            UIMgr.SetPanelView(UIID.ShopPanel, "UI/ShopPanel");
             UIMgr.SetPanelView(UIID.ActivityTipPanel, "UI/ActivityTipPanel");
             UIMgr.SetPanelView(UIID.ActivityEndPanel, "UI/ActivityEndPanel");
             UIMgr.SetPanelView(UIID.PopSkillPanel, "UI/PopSkillPanel");

@@ -227,6 +227,7 @@ namespace UnityEngine
                         GameObject child = new GameObject(token.Substring(1), true);
                         child.transform.SetParentInternal(go.transform, false);
                         AddWithDefaults(child, ResolveType(token.Substring(1)));
+                        Fill(child, root, prefix, rules, depth + 1);
                     }
                 }
             }
