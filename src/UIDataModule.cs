@@ -30,6 +30,7 @@ namespace SydaTia.Game
             UIMgr.SetPanelView(UIID.BoxTryNewPanelNew, "UI/BoxTryNewPanelNew");
             UIMgr.SetPanelView(UIID.NineBoxPanel, "UI/NineBoxPanel");
             UIMgr.SetPanelView(UIID.BigBoxPanel, "UI/BigBoxPanel");
+            UIMgr.SetPanelView(UIID.UIClipPanel, "UI/UIClipPanel");
         }
     }
 }

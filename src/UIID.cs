@@ -25,6 +25,7 @@ namespace SydaTia.Game
         BoxWheelPanelNew,
         WheelPanelNew,
         BigBoxPanel,
+        UIClipPanel,
         ActivityTipPanel,
         ActivityEndPanel,
         TryNewFinishPanel,
