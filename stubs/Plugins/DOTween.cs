@@ -240,29 +240,29 @@ namespace DG.Tweening
 
         public static Tweener DOMoveX(this Transform target, float endValue, float duration)
         {
-            return new Tweener(target, duration, tw =>
-            {
-                float start = target.position.x;
-                float end = tw.m_Relative ? start + endValue : endValue;
-                return t =>
-                {
-                    Vector3 pos = target.position;
-                    pos.x = start + (end - start) * t;
-                    target.position = pos;
-                };
-            });
+            return DOMove(target, endValue, duration, p => p.x, (ref Vector3 p, float v) => p.x = v);
         }
 
         public static Tweener DOMoveZ(this Transform target, float endValue, float duration)
         {
+            return DOMove(target, endValue, duration, p => p.z, (ref Vector3 p, float v) => p.z = v);
+        }
+
+        private delegate void AxisSetter(ref Vector3 position, float value);
+
+        /// <summary>
+        /// Moves one axis of the world position; a relative tween adds endValue to the start.
+        /// </summary>
+        private static Tweener DOMove(Transform target, float endValue, float duration, Func<Vector3, float> get, AxisSetter set)
+        {
             return new Tweener(target, duration, tw =>
             {
-                float start = target.position.z;
+                float start = get(target.position);
                 float end = tw.m_Relative ? start + endValue : endValue;
                 return t =>
                 {
                     Vector3 pos = target.position;
-                    pos.z = start + (end - start) * t;
+                    set(ref pos, start + (end - start) * t);
                     target.position = pos;
                 };
             });
