@@ -1,17 +1,13 @@
 using Qarth;
 using SydaTia.Game;
 using Xunit;
+using static Game.Tests.GameRun;
 
 namespace Game.Tests
 {
     public class AchievementTests
     {
         private const string Items = "AchievementPanelMod/m_ItemRoot/AchievementItem(Clone)#";
-
-        private static PlayerInfoData Player
-        {
-            get { return TSingleton<GameDataMgr>.S.GetPlayerInfoData(); }
-        }
 
         [Fact]
         public void TheButtonOpensOneItemPerAchievementAndTheOverallProgress()
@@ -30,14 +26,14 @@ namespace Game.Tests
         {
             using (GameRun game = new GameRun())
             {
-                Player.AddCoinNum(250);
+                PlayerInfo.AddCoinNum(250);
                 game.Run("click MainGamePanel/m_AchievementBtn", "click " + Items + "1/m_Btn");
                 Assert.Equal("\"Earn 1K coins\"", game.Ui("AchievementPanelMod/m_ItemContentRoot/m_DescribeText"));
                 Assert.Equal("\"250/1K\"", game.Ui("AchievementPanelMod/m_ItemContentRoot/m_ProgressRoot/m_ProgressText"));
                 Assert.Equal("fill=0.25", game.Ui("AchievementPanelMod/m_ItemContentRoot/m_ProgressRoot/m_ProgressImg"));
                 Assert.Equal("[ach_select]", game.Ui(Items + "1/m_SelectImg"));
 
-                Player.AddCoinNum(750);
+                PlayerInfo.AddCoinNum(750);
                 game.Run("click " + Items + "1/m_Btn");
                 Assert.Null(game.Ui("AchievementPanelMod/m_ItemContentRoot/m_ProgressRoot/m_ProgressText"));
                 Assert.Matches("^\"[0-9.]+% of players have this achievement\"$", game.Ui("AchievementPanelMod/m_ItemContentRoot/m_GlobalText"));
@@ -54,8 +50,8 @@ namespace Game.Tests
             {
                 game.Run("click MainGamePanel/m_AchievementBtn");
                 Assert.Equal("[ach_lock]", game.Ui(Items + "6/m_LockImg"));
-                Player.AddKnifeSpeedLevel(8);
-                Player.AddCoinNum(1000);
+                PlayerInfo.AddKnifeSpeedLevel(8);
+                PlayerInfo.AddCoinNum(1000);
                 game.Run("click MainGamePanel/m_KnifeSpeedBtn/m_Button");
                 Assert.Null(game.Ui(Items + "6/m_LockImg"));
                 game.Restart();

@@ -2,16 +2,12 @@ using Qarth;
 using SydaTia.Game;
 using UnityEngine;
 using Xunit;
+using static Game.Tests.GameRun;
 
 namespace Game.Tests
 {
     public class BoostTests
     {
-        private static PlayerInfoData Player
-        {
-            get { return TSingleton<GameDataMgr>.S.GetPlayerInfoData(); }
-        }
-
         [Fact]
         public void EachBoostIsOfferedOnItsTimerAndRunsForItsTime()
         {
@@ -57,7 +53,7 @@ namespace Game.Tests
                 Assert.False(TSingleton<BoostSpeedMgr>.S.IsBoosting());
                 Assert.Equal(0.5f, KnifeController.GetFallTime());
 
-                Player.AddKnifeCriticLevel(149);
+                PlayerInfo.AddKnifeCriticLevel(149);
                 TSingleton<BoostCriticMgr>.S.InitBoost();
                 int critics = 0;
                 for (int i = 0; i < 200; i++)

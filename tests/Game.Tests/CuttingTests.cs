@@ -3,16 +3,12 @@ using Qarth;
 using SydaTia.Game;
 using UnityEngine;
 using Xunit;
+using static Game.Tests.GameRun;
 
 namespace Game.Tests
 {
     public class CuttingTests
     {
-        private static PlayerInfoData Player
-        {
-            get { return TSingleton<GameDataMgr>.S.GetPlayerInfoData(); }
-        }
-
         /// <summary>
         /// Taps every two seconds, so the knife never stops, for that many seconds.
         /// </summary>
@@ -30,13 +26,13 @@ namespace Game.Tests
             using (GameRun game = new GameRun())
             {
                 game.Run("wait 2", "tap");
-                Assert.Equal(1, Player.GetCoinNum());
+                Assert.Equal(1, PlayerInfo.GetCoinNum());
                 Assert.Contains("\"+1\"", game.Ui("CoinReward/m_CoinText"));
                 game.Run("wait 3");
-                double coins = Player.GetCoinNum();
+                double coins = PlayerInfo.GetCoinNum();
                 Assert.True(coins >= 6);
                 game.Run("wait 5");
-                Assert.Equal(coins, Player.GetCoinNum());
+                Assert.Equal(coins, PlayerInfo.GetCoinNum());
                 Assert.DoesNotContain("Knife(Clone) (0.00, 0.00, 0.00)", game.Run("world"));
 
                 for (int i = 0; i < 40 && TSingleton<GameDataMgr>.S.GetStaticsData().allFoodCutCount == 0; i++)
@@ -58,7 +54,7 @@ namespace Game.Tests
             using (GameRun game = new GameRun())
             {
                 game.Run("wait 2", "tap MainGamePanel/m_CoinNumText", "wait 3");
-                Assert.Equal(0, Player.GetCoinNum());
+                Assert.Equal(0, PlayerInfo.GetCoinNum());
                 Assert.Equal("fill=0.00", game.Ui("MainGamePanel/m_ClickProgressObj2/m_ClickProgressBar2"));
             }
         }
@@ -68,9 +64,9 @@ namespace Game.Tests
         {
             using (GameRun game = new GameRun())
             {
-                Player.OnUpgradePrestigeLevel(2);
-                Player.AddFoodValueLevel(9);
-                Player.AddKnifeCriticLevel(149);
+                PlayerInfo.OnUpgradePrestigeLevel(2);
+                PlayerInfo.AddFoodValueLevel(9);
+                PlayerInfo.AddKnifeCriticLevel(149);
                 int critics = 0;
                 for (int i = 0; i < 200; i++)
                 {
@@ -107,7 +103,7 @@ namespace Game.Tests
                     game.Run("tap");
                 }
                 Assert.Equal(2, TSingleton<GoldBoxMgr>.S.type);
-                Assert.Equal(1, Player.clickRewardTime);
+                Assert.Equal(1, PlayerInfo.clickRewardTime);
                 game.Run("tap");
                 Assert.Equal("fill=0.00", game.Ui("MainGamePanel/m_ClickProgressObj2/m_ClickProgressBar2"));
             }
@@ -124,9 +120,9 @@ namespace Game.Tests
                 }
                 KeepTapping(game, 40);
                 Assert.Contains("GoldBox(Clone) (0.00, 0.17, 0.00)", game.Run("world"));
-                double coins = Player.GetCoinNum();
+                double coins = PlayerInfo.GetCoinNum();
                 game.Run("wait 3");
-                Assert.Equal(coins, Player.GetCoinNum());
+                Assert.Equal(coins, PlayerInfo.GetCoinNum());
 
                 game.Run("tap GoldBox(Clone)");
                 Assert.Matches(new Regex("^Box(RewardMoney|Wheel|TryNew)PanelNew/", RegexOptions.Multiline), game.Run("ui"));

@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using Qarth;
 using SydaTia.Game;
 using UnityEngine;
 using Xunit;
@@ -22,6 +23,14 @@ namespace Game.Tests
             DataPath = Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N"));
             m_Config = config;
             StartLog = Start();
+        }
+
+        /// <summary>
+        /// The running game's player data.
+        /// </summary>
+        public static PlayerInfoData PlayerInfo
+        {
+            get { return TSingleton<GameDataMgr>.S.GetPlayerInfoData(); }
         }
 
         /// <summary>

@@ -1,16 +1,12 @@
 using Qarth;
 using SydaTia.Game;
 using Xunit;
+using static Game.Tests.GameRun;
 
 namespace Game.Tests
 {
     public class GarageKitTests
     {
-        private static PlayerInfoData Player
-        {
-            get { return TSingleton<GameDataMgr>.S.GetPlayerInfoData(); }
-        }
-
         private static string Badge(int index)
         {
             return "MainGamePanel/m_BadgeViews[" + index + "]";
@@ -21,10 +17,10 @@ namespace Game.Tests
         {
             using (GameRun game = new GameRun())
             {
-                Player.AddCoinNum(1e12);
+                PlayerInfo.AddCoinNum(1e12);
                 game.Run("click " + Badge(0) + "/m_Button");
-                Assert.Equal(1, Player.GetGarageKit1Level());
-                Assert.Equal(1e12 - 200, Player.GetCoinNum());
+                Assert.Equal(1, PlayerInfo.GetGarageKit1Level());
+                Assert.Equal(1e12 - 200, PlayerInfo.GetCoinNum());
                 Assert.Equal("\"Garage kit 2\"", game.Ui(Badge(1) + "/m_NameText"));
                 Assert.Null(game.Ui(Badge(2) + "/m_NameText"));
 
@@ -36,7 +32,7 @@ namespace Game.Tests
                 for (int i = 1; i < 8; i++)
                 {
                     game.Run("click " + Badge(i) + "/m_Button");
-                    Assert.Equal(1, Player.GetSkillLevel(SkillType.GarageKit1 + i));
+                    Assert.Equal(1, PlayerInfo.GetSkillLevel(SkillType.GarageKit1 + i));
                 }
                 Assert.Equal("\"Lv.1\"", game.Ui(Badge(7) + "/m_LevelText"));
             }
@@ -48,7 +44,7 @@ namespace Game.Tests
             using (GameRun game = new GameRun())
             {
                 game.Run("click " + Badge(0) + "/m_Button");
-                Assert.Equal(0, Player.GetGarageKit1Level());
+                Assert.Equal(0, PlayerInfo.GetGarageKit1Level());
                 Assert.Equal("\"Not enough coins\"", game.Ui("TipsPanel/m_MessageText"));
                 Assert.Null(game.Ui(Badge(1) + "/m_NameText"));
             }
@@ -59,13 +55,13 @@ namespace Game.Tests
         {
             using (GameRun game = new GameRun())
             {
-                Player.AddCoinNum(500);
+                PlayerInfo.AddCoinNum(500);
                 game.Run("wait 51", "click " + Badge(0) + "/m_Button");
                 Assert.Null(game.Ui("PopSkillPanel/m_DescriptionText"));
                 game.Run("click " + Badge(0) + "/m_Button");
                 Assert.Equal("\"Get 20 free levels for this garage kit\"", game.Ui("PopSkillPanel/m_DescriptionText"));
                 game.Run("click PopSkillPanel/m_AdBtn");
-                Assert.Equal(22, Player.GetGarageKit1Level());
+                Assert.Equal(22, PlayerInfo.GetGarageKit1Level());
                 Assert.Equal("\"Garage kit level 2 -> 22\"", game.Ui("EffectActivePanel/m_ContentText"));
             }
         }
@@ -88,7 +84,7 @@ namespace Game.Tests
         {
             using (GameRun game = new GameRun())
             {
-                Player.AddCoinNum(1e6);
+                PlayerInfo.AddCoinNum(1e6);
                 game.Run("click " + Badge(0) + "/m_Button", "click " + Badge(0) + "/m_Button", "click " + Badge(1) + "/m_Button");
                 game.Restart();
                 Assert.Equal("\"Lv.2\"", game.Ui(Badge(0) + "/m_LevelText"));

@@ -2,16 +2,12 @@ using System;
 using Qarth;
 using SydaTia.Game;
 using Xunit;
+using static Game.Tests.GameRun;
 
 namespace Game.Tests
 {
     public class OfflineTests
     {
-        private static PlayerInfoData Player
-        {
-            get { return TSingleton<GameDataMgr>.S.GetPlayerInfoData(); }
-        }
-
         private static string SecondsAgo(int seconds)
         {
             return ((long)(DateTime.Now - new DateTime(1970, 1, 1)).TotalSeconds - seconds).ToString();
@@ -22,7 +18,7 @@ namespace Game.Tests
         /// </summary>
         private static void ComeBackAfter(GameRun game, int seconds)
         {
-            Player.lastPlayTime = SecondsAgo(seconds);
+            PlayerInfo.lastPlayTime = SecondsAgo(seconds);
             game.Restart();
         }
 
@@ -34,17 +30,17 @@ namespace Game.Tests
         {
             using (GameRun game = new GameRun())
             {
-                Player.AddDiamondNum(25);
+                PlayerInfo.AddDiamondNum(25);
                 ComeBackAfter(game, 600);
                 Assert.StartsWith("\"00:10:0", game.Ui("OfflinePanel/m_TimeText"));
                 Assert.StartsWith("\"40", game.Ui("OfflinePanel/m_MoneyText"));
                 game.Run("click " + button, "wait 1");
                 Assert.Null(game.Ui("OfflinePanel/m_TimeText"));
-                Assert.InRange(Player.GetCoinNum(), coins, coins * 1.005);
-                Assert.Equal(25 - diamondsSpent, Player.GetDiamondNum());
-                double paid = Player.GetCoinNum();
+                Assert.InRange(PlayerInfo.GetCoinNum(), coins, coins * 1.005);
+                Assert.Equal(25 - diamondsSpent, PlayerInfo.GetDiamondNum());
+                double paid = PlayerInfo.GetCoinNum();
                 game.Run("wait 5");
-                Assert.Equal(paid, Player.GetCoinNum());
+                Assert.Equal(paid, PlayerInfo.GetCoinNum());
             }
         }
 
@@ -53,12 +49,12 @@ namespace Game.Tests
         {
             using (GameRun game = new GameRun())
             {
-                Player.AddDiamondNum(19);
+                PlayerInfo.AddDiamondNum(19);
                 ComeBackAfter(game, 600);
                 game.Run("click OfflinePanel/m_DiamondRateBtn");
                 Assert.Equal("\"Not enough diamonds\"", game.Ui("ToastPanel/m_MessageText"));
-                Assert.Equal(19, Player.GetDiamondNum());
-                Assert.Equal(0, Player.GetCoinNum());
+                Assert.Equal(19, PlayerInfo.GetDiamondNum());
+                Assert.Equal(0, PlayerInfo.GetCoinNum());
                 Assert.NotNull(game.Ui("OfflinePanel/m_TimeText"));
             }
         }
@@ -90,7 +86,7 @@ namespace Game.Tests
             using (GameRun game = new GameRun())
             {
                 game.Run("wait 3", "pause");
-                Player.lastPlayTime = SecondsAgo(300);
+                PlayerInfo.lastPlayTime = SecondsAgo(300);
                 game.Run("resume");
                 Assert.StartsWith("\"00:05:0", game.Ui("OfflinePanel/m_TimeText"));
             }

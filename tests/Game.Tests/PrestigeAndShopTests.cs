@@ -2,16 +2,12 @@ using Qarth;
 using SydaTia.Game;
 using UnityEngine;
 using Xunit;
+using static Game.Tests.GameRun;
 
 namespace Game.Tests
 {
     public class PrestigeAndShopTests
     {
-        private static PlayerInfoData Player
-        {
-            get { return TSingleton<GameDataMgr>.S.GetPlayerInfoData(); }
-        }
-
         private static ShopData Shop
         {
             get { return TSingleton<GameDataMgr>.S.GetShopData(); }
@@ -35,11 +31,11 @@ namespace Game.Tests
         {
             using (GameRun game = new GameRun())
             {
-                Player.AddCoinNum(19999);
+                PlayerInfo.AddCoinNum(19999);
                 game.Run("wait 0.1");
                 Assert.Equal(1f, PrestigeButtonScale());
                 game.Run("click MainGamePanel/m_BadgeViews[0]/m_Button", "click MainGamePanel/m_FoodValueBtn/m_Button");
-                Player.AddCoinNum(1000);
+                PlayerInfo.AddCoinNum(1000);
                 game.Run("wait 0.1");
                 Assert.True(PrestigeButtonScale() > 1f);
                 game.Run("wait 3");
@@ -50,9 +46,9 @@ namespace Game.Tests
                 Assert.Equal("\"x2\"", game.Ui("UpgradePrestigePanel/m_FactorText"));
                 Assert.Equal("\"20K\"", game.Ui("UpgradePrestigePanel/m_CostText"));
                 game.Run("click UpgradePrestigePanel/m_UpgradeBtn", "wait 1");
-                Assert.Equal(2, Player.GetPrestigeLevel());
-                Assert.Equal(1, Player.GetFoodValueLevel());
-                Assert.Equal(0, Player.GetGarageKit1Level());
+                Assert.Equal(2, PlayerInfo.GetPrestigeLevel());
+                Assert.Equal(1, PlayerInfo.GetFoodValueLevel());
+                Assert.Equal(0, PlayerInfo.GetGarageKit1Level());
                 Assert.Equal("\"2\"", game.Ui("MainGamePanel/m_UpgradePrestigeBtn/Text"));
                 Assert.Equal("\"x2\"", game.Ui("MainGamePanel/m_CoinRatioText"));
                 Assert.Equal("\"Lv.1\"", game.Ui("MainGamePanel/m_FoodValueBtn/m_LevelText"));
@@ -62,7 +58,7 @@ namespace Game.Tests
                 game.Run("click MainGamePanel/m_UpgradePrestigeBtn");
                 Assert.Equal("(button, off)", game.Ui("UpgradePrestigePanel/m_UpgradeBtn"));
                 Assert.StartsWith("error", game.Run("click UpgradePrestigePanel/m_UpgradeBtn"));
-                Assert.Equal(2, Player.GetPrestigeLevel());
+                Assert.Equal(2, PlayerInfo.GetPrestigeLevel());
             }
         }
 

@@ -2,16 +2,12 @@ using System.Globalization;
 using Qarth;
 using SydaTia.Game;
 using Xunit;
+using static Game.Tests.GameRun;
 
 namespace Game.Tests
 {
     public class RewardBoxTests
     {
-        private static PlayerInfoData Player
-        {
-            get { return TSingleton<GameDataMgr>.S.GetPlayerInfoData(); }
-        }
-
         private static double Shown(GameRun game, string path)
         {
             return double.Parse(game.Ui(path).Trim('"'), CultureInfo.InvariantCulture);
@@ -28,10 +24,10 @@ namespace Game.Tests
                 double shown = Shown(game, "BoxRewardMoneyPanelNew/m_MoneyText");
                 game.Run("wait 2", "click " + button, "wait 3");
                 Assert.Null(game.Ui("BoxRewardMoneyPanelNew/m_MoneyText"));
-                Assert.InRange(Player.GetCoinNum(), (shown - 1) * rate, (shown + 1) * rate);
-                double coins = Player.GetCoinNum();
+                Assert.InRange(PlayerInfo.GetCoinNum(), (shown - 1) * rate, (shown + 1) * rate);
+                double coins = PlayerInfo.GetCoinNum();
                 game.Run("wait 5");
-                Assert.Equal(coins, Player.GetCoinNum());
+                Assert.Equal(coins, PlayerInfo.GetCoinNum());
             }
         }
 
@@ -47,7 +43,7 @@ namespace Game.Tests
                 Assert.Null(game.Ui("EffectActivePanel/m_ContentText"));
                 game.Run("wait 3");
                 string prize = game.Ui("EffectActivePanel/m_ContentText");
-                Assert.True(Player.GetCoinNum() > 0 || Player.GetDiamondNum() > 0 || Player.knifeSpeedLevel > 1 || Player.GetFoodValueLevel() > 1, prize);
+                Assert.True(PlayerInfo.GetCoinNum() > 0 || PlayerInfo.GetDiamondNum() > 0 || PlayerInfo.knifeSpeedLevel > 1 || PlayerInfo.GetFoodValueLevel() > 1, prize);
                 game.Run("click EffectActivePanel/m_ConfirmBtn", "wait 1");
                 Assert.Null(game.Ui("BoxWheelPanelNew/m_NoThxBtn"));
             }
@@ -102,7 +98,7 @@ namespace Game.Tests
             {
                 TSingleton<OnTrialMgr>.S.StartOnTrial(ShopItemType.Knife, 2002);
                 game.Run("wait 5", "pause");
-                Player.lastPlayTime = (long.Parse(Player.lastPlayTime) - 30).ToString();
+                PlayerInfo.lastPlayTime = (long.Parse(PlayerInfo.lastPlayTime) - 30).ToString();
                 game.Run("resume");
                 Assert.InRange(TSingleton<OnTrialMgr>.S.GetLeftTime(), 24, 26);
             }
@@ -129,7 +125,7 @@ namespace Game.Tests
                     }
                 }
                 Assert.Equal("(button)", game.Ui("NineBoxPanel/m_CloseBtn"));
-                Assert.True(Player.GetCoinNum() > 0);
+                Assert.True(PlayerInfo.GetCoinNum() > 0);
             }
         }
 
@@ -147,8 +143,8 @@ namespace Game.Tests
                 double coins = Shown(game, "BigBoxPanel/m_MoneyText");
                 int diamonds = (int)Shown(game, "BigBoxPanel/m_DiamondText");
                 game.Run("click BigBoxPanel/m_ObjBeforeAd/m_AdMoneyRateBtn", "click BigBoxPanel/m_ObjAfterAd/m_GetBtn", "wait 3");
-                Assert.InRange(Player.GetCoinNum(), coins - 1, coins + 1);
-                Assert.Equal(diamonds, Player.GetDiamondNum());
+                Assert.InRange(PlayerInfo.GetCoinNum(), coins - 1, coins + 1);
+                Assert.Equal(diamonds, PlayerInfo.GetDiamondNum());
 
                 game.Run("wait 66");
                 Assert.Null(game.Ui("MainGamePanel/FlyableBox(Clone)/m_BoxBtn"));

@@ -3,16 +3,12 @@ using Qarth;
 using SydaTia.Game;
 using UnityEngine;
 using Xunit;
+using static Game.Tests.GameRun;
 
 namespace Game.Tests
 {
     public class SpecialEventTests
     {
-        private static PlayerInfoData Player
-        {
-            get { return TSingleton<GameDataMgr>.S.GetPlayerInfoData(); }
-        }
-
         private static SpecialEventMgr Event
         {
             get { return TSingleton<SpecialEventMgr>.S; }
@@ -24,7 +20,7 @@ namespace Game.Tests
         private static GameRun EventGame(params string[] config)
         {
             GameRun game = new GameRun(config);
-            Player.AddFoodValueLevel(50);
+            PlayerInfo.AddFoodValueLevel(50);
             game.Restart();
             return game;
         }
@@ -51,7 +47,7 @@ namespace Game.Tests
         {
             using (GameRun game = EventGame())
             {
-                Player.AddCoinNum(1000);
+                PlayerInfo.AddCoinNum(1000);
                 game.Run("click ActivityTipPanel/m_Btn", "wait 2");
                 Assert.True(Event.IsInSpecialEvent);
                 string world = game.Run("world");
@@ -59,9 +55,9 @@ namespace Game.Tests
                 Assert.Contains("CutObjEvent", world);
                 Assert.Equal("\"0\"", game.Ui("MainGamePanel/m_CoinNumText"));
                 Assert.Equal("\"Lv.1\"", game.Ui("MainGamePanel/m_FoodValueBtn/m_LevelText"));
-                Player.AddCoinNum(100);
+                PlayerInfo.AddCoinNum(100);
                 game.Run("click MainGamePanel/m_FoodValueBtn/m_Button");
-                Assert.Equal(2, Player.specialEventFoodValuelLevel);
+                Assert.Equal(2, PlayerInfo.specialEventFoodValuelLevel);
 
                 game.Run("click MainGamePanel/m_QuitActivityBtn", "wait 2");
                 Assert.False(Event.IsInSpecialEvent);
@@ -78,14 +74,14 @@ namespace Game.Tests
         {
             using (GameRun game = EventGame())
             {
-                Player.specialEventPrestigeLevel = chefLevel;
+                PlayerInfo.specialEventPrestigeLevel = chefLevel;
                 PlayerPrefs.SetString("EndTime", DateTime.Now.AddSeconds(5).ToString());
                 game.Restart();
                 game.Run("wait 7");
                 Assert.Equal(button, game.Ui("ActivityEndPanel/m_Btn/m_ButtonText"));
                 Assert.Equal(chefLevel > 1 ? "[knife_icon_2003]" : null, game.Ui("ActivityEndPanel/m_ItemsRoot/ActivityRewardItem(Clone)#1"));
                 game.Run("click ActivityEndPanel/m_Btn", "wait 1");
-                Assert.Equal(diamonds, Player.GetDiamondNum());
+                Assert.Equal(diamonds, PlayerInfo.GetDiamondNum());
                 Assert.Equal(chefLevel > 1, TSingleton<GameDataMgr>.S.GetShopData().unlockedKnifeIds.Contains(2003));
                 Assert.Null(game.Ui("ActivityEndPanel/m_Btn/m_ButtonText"));
 
@@ -104,10 +100,10 @@ namespace Game.Tests
             }
             using (GameRun game = new GameRun())
             {
-                Player.AddFoodValueLevel(49);
+                PlayerInfo.AddFoodValueLevel(49);
                 game.Restart();
                 Assert.False(Event.IsSpecialEventOpen);
-                Player.AddFoodValueLevel(1);
+                PlayerInfo.AddFoodValueLevel(1);
                 Assert.True(Event.IsSpecialEventOpen);
             }
         }
@@ -119,14 +115,14 @@ namespace Game.Tests
             {
                 game.Run("click ActivityTipPanel/m_Btn", "wait 2");
                 Assert.Equal(0f, Event.GetProgress());
-                Player.AddFoodValueLevel(109);
+                PlayerInfo.AddFoodValueLevel(109);
                 Assert.Equal(0.5f, Event.GetProgress());
-                Player.AddFoodValueLevel(40);
+                PlayerInfo.AddFoodValueLevel(40);
                 Assert.Equal(150f / 220, Event.GetProgress());
-                Player.AddCoinNum(20000);
+                PlayerInfo.AddCoinNum(20000);
                 Assert.Equal(1f, Event.GetProgress());
                 Assert.False(Event.IsHaveReward());
-                Player.specialEventPrestigeLevel = 2;
+                PlayerInfo.specialEventPrestigeLevel = 2;
                 Assert.True(Event.IsHaveReward());
             }
         }

@@ -1,16 +1,12 @@
 using Qarth;
 using SydaTia.Game;
 using Xunit;
+using static Game.Tests.GameRun;
 
 namespace Game.Tests
 {
     public class UpgradeTests
     {
-        private static PlayerInfoData Player
-        {
-            get { return TSingleton<GameDataMgr>.S.GetPlayerInfoData(); }
-        }
-
         [Theory]
         [InlineData("m_FoodValueBtn", SkillType.FoodValue, 15, "\"16\"", "fill=0.11")]
         [InlineData("m_KnifeSpeedBtn", SkillType.KnifeSpeed, 50, "\"57\"", "fill=0.11")]
@@ -21,11 +17,11 @@ namespace Game.Tests
         {
             using (GameRun game = new GameRun())
             {
-                Player.AddCoinNum(20000);
-                int level = Player.GetSkillLevel(skill);
+                PlayerInfo.AddCoinNum(20000);
+                int level = PlayerInfo.GetSkillLevel(skill);
                 game.Run("click MainGamePanel/" + button + "/m_Button");
-                Assert.Equal(level + 1, Player.GetSkillLevel(skill));
-                Assert.Equal(20000 - cost, Player.GetCoinNum());
+                Assert.Equal(level + 1, PlayerInfo.GetSkillLevel(skill));
+                Assert.Equal(20000 - cost, PlayerInfo.GetCoinNum());
                 Assert.Equal("\"Lv." + (level + 1) + "\"", game.Ui("MainGamePanel/" + button + "/m_LevelText"));
                 Assert.Equal(nextCost, game.Ui("MainGamePanel/" + button + "/m_UpgradeCostText"));
                 Assert.Equal(progress, game.Ui("MainGamePanel/" + button + "/m_Progress"));
@@ -37,10 +33,10 @@ namespace Game.Tests
         {
             using (GameRun game = new GameRun())
             {
-                Player.AddCoinNum(10);
+                PlayerInfo.AddCoinNum(10);
                 game.Run("click MainGamePanel/m_FoodValueBtn/m_Button");
-                Assert.Equal(1, Player.GetFoodValueLevel());
-                Assert.Equal(10, Player.GetCoinNum());
+                Assert.Equal(1, PlayerInfo.GetFoodValueLevel());
+                Assert.Equal(10, PlayerInfo.GetCoinNum());
                 Assert.Equal("\"Not enough coins\"", game.Ui("ToastPanel/m_MessageText"));
                 game.Run("wait 2");
                 Assert.Null(game.Ui("ToastPanel/m_MessageText"));
@@ -53,10 +49,10 @@ namespace Game.Tests
             using (GameRun game = new GameRun())
             {
                 Assert.Contains("[maingame_btn_disable]", game.Ui("MainGamePanel/m_FoodValueBtn/m_Button"));
-                Player.AddCoinNum(15);
+                PlayerInfo.AddCoinNum(15);
                 Assert.Contains("[maingame_btn_enable]", game.Ui("MainGamePanel/m_FoodValueBtn/m_Button"));
                 Assert.Contains("[maingame_btn_disable]", game.Ui("MainGamePanel/m_KnifeSpeedBtn/m_Button"));
-                Player.AddCoinNum(-1);
+                PlayerInfo.AddCoinNum(-1);
                 Assert.Contains("[maingame_btn_disable]", game.Ui("MainGamePanel/m_FoodValueBtn/m_Button"));
             }
         }
@@ -66,13 +62,13 @@ namespace Game.Tests
         {
             using (GameRun game = new GameRun())
             {
-                Player.AddCoinNum(100);
+                PlayerInfo.AddCoinNum(100);
                 game.Run("click MainGamePanel/m_FoodValueBtn/m_Button");
                 Assert.Null(game.Ui("PopSkillPanel/m_TitleText"));
                 game.Run("wait 51", "click MainGamePanel/m_FoodValueBtn/m_Button");
                 Assert.Equal("\"Get 20 free levels of Food value\"", game.Ui("PopSkillPanel/m_DescriptionText"));
                 game.Run("click PopSkillPanel/m_AdBtn");
-                Assert.Equal(23, Player.GetFoodValueLevel());
+                Assert.Equal(23, PlayerInfo.GetFoodValueLevel());
                 Assert.Equal("\"Food value level 3 -> 23\"", game.Ui("EffectActivePanel/m_ContentText"));
                 Assert.Equal("\"Lv.23\"", game.Ui("MainGamePanel/m_FoodValueBtn/m_LevelText"));
                 game.Run("click EffectActivePanel/m_ConfirmBtn", "wait 1");
@@ -85,12 +81,12 @@ namespace Game.Tests
         {
             using (GameRun game = new GameRun())
             {
-                Player.AddCoinNum(100);
+                PlayerInfo.AddCoinNum(100);
                 game.Run("wait 51", "click MainGamePanel/m_KnifeSpeedBtn/m_Button");
                 Assert.StartsWith("error", game.Run("click PopSkillPanel/m_NoThanksBtn"));
                 game.Run("wait 2", "click PopSkillPanel/m_NoThanksBtn", "wait 1");
                 Assert.Null(game.Ui("PopSkillPanel/m_TitleText"));
-                Assert.Equal(2, Player.knifeSpeedLevel);
+                Assert.Equal(2, PlayerInfo.knifeSpeedLevel);
             }
         }
 
@@ -99,14 +95,14 @@ namespace Game.Tests
         {
             using (GameRun game = new GameRun())
             {
-                Player.AddKnifeSpeedLevel(48);
-                Player.AddCoinNum(1e9);
+                PlayerInfo.AddKnifeSpeedLevel(48);
+                PlayerInfo.AddCoinNum(1e9);
                 game.Run("click MainGamePanel/m_KnifeSpeedBtn/m_Button");
-                Assert.Equal(50, Player.knifeSpeedLevel);
+                Assert.Equal(50, PlayerInfo.knifeSpeedLevel);
                 Assert.Equal("\"MAX\"", game.Ui("MainGamePanel/m_KnifeSpeedBtn/m_UpgradeCostText"));
                 Assert.Contains("[maingame_btn_disable]", game.Ui("MainGamePanel/m_KnifeSpeedBtn/m_Button"));
-                Player.AddKnifeSpeedLevel(5);
-                Assert.Equal(50, Player.knifeSpeedLevel);
+                PlayerInfo.AddKnifeSpeedLevel(5);
+                Assert.Equal(50, PlayerInfo.knifeSpeedLevel);
             }
         }
 
@@ -115,13 +111,13 @@ namespace Game.Tests
         {
             using (GameRun game = new GameRun())
             {
-                Player.AddFoodValueLevel(8);
+                PlayerInfo.AddFoodValueLevel(8);
                 Assert.StartsWith("fill=0.89", game.Ui("MainGamePanel/m_FoodValueBtn/m_Progress"));
-                Player.AddFoodValueLevel(1);
+                PlayerInfo.AddFoodValueLevel(1);
                 Assert.Equal("\"Lv.10\"", game.Ui("MainGamePanel/m_FoodValueBtn/m_LevelText"));
                 Assert.DoesNotContain("fill", game.Ui("MainGamePanel/m_FoodValueBtn/m_Progress") ?? "");
                 Assert.Contains("<animation>", game.Ui("MainGamePanel/m_FoodValueBtn/m_BigUpdateEffect"));
-                Player.AddFoodValueLevel(1);
+                PlayerInfo.AddFoodValueLevel(1);
                 Assert.StartsWith("fill=0.10", game.Ui("MainGamePanel/m_FoodValueBtn/m_Progress"));
             }
         }
