@@ -1,4 +1,5 @@
 using Qarth;
+using UnityEngine;
 
 namespace SydaTia.Game
 {
@@ -12,23 +13,28 @@ namespace SydaTia.Game
         public const string BOX_OBJ_NAME = "GoldBox";
 
         private bool m_ShouldShowBox;
+        private int m_LoadedType = 1;
+        private GameObject m_FrontBox;
+        private int m_FrontType;
+        private bool m_FrontOpened;
 
         public int type = 1;
         public bool Enable = true;
 
         /// <summary>
-        /// Asking for a new box makes it unopened.
+        /// WorldController clears the request when it loads the box into the waiting slot, so
+        /// that box keeps the type asked for then.
         /// </summary>
         public bool ShouldShowBox
         {
             get { return m_ShouldShowBox; }
             set
             {
-                m_ShouldShowBox = value;
-                if (value)
+                if (m_ShouldShowBox && !value)
                 {
-                    IsOpened = false;
+                    m_LoadedType = type;
                 }
+                m_ShouldShowBox = value;
             }
         }
 
@@ -37,15 +43,32 @@ namespace SydaTia.Game
             get { return BOX_OBJ_NAME; }
         }
 
-        public bool IsOpened { get; private set; }
+        /// <summary>
+        /// Whether the box in front of the knife has been opened. A box comes to the front only
+        /// from the waiting slot, so a new one there is the one loaded last.
+        /// </summary>
+        public bool IsOpened
+        {
+            get
+            {
+                GameObject box = TSingleton<WorldController>.S.CurCutObj;
+                if (box != m_FrontBox)
+                {
+                    m_FrontBox = box;
+                    m_FrontType = m_LoadedType;
+                    m_FrontOpened = false;
+                }
+                return m_FrontOpened;
+            }
+        }
 
         /// <summary>
         /// A small box gives a random reward panel, a big box the nine-box panel.
         /// </summary>
         public void Open()
         {
-            IsOpened = true;
-            if (type == 2)
+            m_FrontOpened = true;
+            if (m_FrontType == 2)
             {
                 TMonoSingleton<UIMgr>.S.OpenTopPanel(UIID.NineBoxPanel);
             }

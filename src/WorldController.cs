@@ -174,7 +174,14 @@ namespace SydaTia.Game
 			switch ((EventID)id)
 			{
 				case EventID.OnTrialStart:
-					ClearAllSpawnedObj();
+					if (!m_IsClearingCutObj)
+					{
+						ClearAllSpawnedObj();
+					}
+					else
+					{
+						m_NeedReloadCurCutObj = true;
+					}
 					// A random knife is applied only when no knife is on trial, so the trial knife
 					// is not replaced.
 					if (TSingleton<GameDataMgr>.S.GetShopData().selectRandomKnife && !TSingleton<OnTrialMgr>.S.IsKnifeOnTrial())

@@ -110,7 +110,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void TappingTheBoxOpensItsReward()
+        public void EachBoxOpensOnceInFrontAsTheKindItWasAskedFor()
         {
             using (GameRun game = new GameRun())
             {
@@ -124,13 +124,21 @@ namespace Game.Tests
                 game.Run("wait 3");
                 Assert.Equal(coins, PlayerInfo.GetCoinNum());
 
-                game.Run("tap GoldBox(Clone)");
+                // The bar fills while the small box waits: the big box takes the waiting slot.
+                for (int i = 0; i < 220; i++)
+                {
+                    game.Run("tap");
+                }
+                game.Run("tap GoldBox(Clone)#0");
                 Assert.Matches(new Regex("^Box(RewardMoney|Wheel|TryNew)PanelNew/", RegexOptions.Multiline), game.Run("ui"));
+                Assert.Null(game.Ui("NineBoxPanel/m_TitleText"));
                 Assert.Contains("CutSpawnedObjRoot/GoldBox(Clone)", game.Run("world"));
+                game.Run("wait 2");
 
-                TSingleton<GoldBoxMgr>.S.type = 2;
-                TSingleton<GoldBoxMgr>.S.Open();
+                game.Run("tap GoldBox(Clone)");
                 Assert.Equal("\"Pick a box\"", game.Ui("NineBoxPanel/m_TitleText"));
+                game.Run("wait 2");
+                Assert.Contains("CutObj1_CarrotYellow(Clone)#0 (0.00, 0.17, 0.00)", game.Run("world"));
             }
         }
 

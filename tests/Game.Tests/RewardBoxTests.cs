@@ -92,6 +92,22 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void ATrialTakenWhileTheFoodSlidesInLeavesAFoodInFront()
+        {
+            using (GameRun game = new GameRun())
+            {
+                TSingleton<WorldController>.S.ClearAllSpawnedObj();
+                TMonoSingleton<UIMgr>.S.OpenTopPanel(UIID.BoxTryNewPanelNew);
+                game.Run("click BoxTryNewPanelNew/m_AdBtn", "wait 2");
+                string world = game.Run("world");
+                Assert.DoesNotContain("CutSpawnedObjRoot", world);
+                Assert.Contains("(0.00, 0.17, 0.00)", world);
+                game.Run("wait 2", "tap", "wait 1");
+                Assert.True(PlayerInfo.GetCoinNum() > 0);
+            }
+        }
+
+        [Fact]
         public void TimeAwayCountsAgainstATrial()
         {
             using (GameRun game = new GameRun())
