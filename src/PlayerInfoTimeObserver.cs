@@ -5,13 +5,21 @@ namespace SydaTia.Game
 {
     /// <summary>
     /// Keeps the save's last play time current while the game runs: every second, and when the
-    /// app goes to the background. During the special event the event's own time is kept too.
+    /// app goes to the background. The event's own time is kept when the player leaves the event
+    /// or the app goes to the background in it, and every second in it from the third on, once
+    /// OfflineTimeMgr's check 1.5 s after entering has read the time the player was away.
     /// Nothing is written on start or resume, so the offline checks there still see the time the
     /// player was away.
     /// </summary>
     public class PlayerInfoTimeObserver : ITimeObserver
     {
         private int m_TickCount;
+        private int m_SecondsInEvent;
+
+        public PlayerInfoTimeObserver()
+        {
+            TSingleton<EventSystem>.S.Register(EventID.OnExitSpecialEvent, (key, param) => RecordPlayTime(true));
+        }
 
         public int GetTickCount()
         {
@@ -37,7 +45,7 @@ namespace SydaTia.Game
 
         public void OnPause()
         {
-            RecordPlayTime();
+            RecordPlayTime(TSingleton<SpecialEventMgr>.S.IsInSpecialEvent);
         }
 
         public void OnResume()
@@ -51,7 +59,8 @@ namespace SydaTia.Game
         public void OnTick(int count)
         {
             m_TickCount++;
-            RecordPlayTime();
+            m_SecondsInEvent = TSingleton<SpecialEventMgr>.S.IsInSpecialEvent ? m_SecondsInEvent + 1 : 0;
+            RecordPlayTime(m_SecondsInEvent > 2);
         }
 
         public bool ShouldRemoveWhenAreaChanged()
@@ -62,12 +71,12 @@ namespace SydaTia.Game
         /// <summary>
         /// Seconds since 1970-01-01 on the local clock, the form OfflineTimeMgr reads back.
         /// </summary>
-        private void RecordPlayTime()
+        private void RecordPlayTime(bool inEvent)
         {
             string now = ((long)(DateTime.Now - new DateTime(1970, 1, 1)).TotalSeconds).ToString();
             PlayerInfoData playerInfoData = TSingleton<GameDataMgr>.S.GetPlayerInfoData();
             playerInfoData.SetLastPlayTime(now);
-            if (TSingleton<SpecialEventMgr>.S.IsInSpecialEvent)
+            if (inEvent)
             {
                 playerInfoData.SetSpecialEventLastPlayTime(now);
             }

@@ -5,13 +5,15 @@ namespace SydaTia.Game
 {
     /// <summary>
     /// Runs the game's timers once a second of game time. An observer gets OnStart when added,
-    /// OnTick every GetTickInterval seconds, and, once its tick count reaches GetTotalSeconds, is
-    /// removed and gets OnFinished. Ticks stop while the app is in the background.
+    /// OnTick every GetTickInterval seconds, and, once its tick count reaches the GetTotalSeconds
+    /// it had when added (at once when that is 0 or less; never when it is -1), is removed and
+    /// gets OnFinished. Ticks stop while the app is in the background.
     /// </summary>
     public class TimeUpdateMgr : TSingleton<TimeUpdateMgr>
     {
         private readonly List<ITimeObserver> m_Observers = new List<ITimeObserver>();
         private readonly Dictionary<ITimeObserver, int> m_Seconds = new Dictionary<ITimeObserver, int>();
+        private readonly Dictionary<ITimeObserver, int> m_Totals = new Dictionary<ITimeObserver, int>();
         private bool m_IsRunning;
         private bool m_IsPaused;
 
@@ -28,6 +30,7 @@ namespace SydaTia.Game
             }
             m_Observers.Add(observer);
             m_Seconds[observer] = 0;
+            m_Totals[observer] = observer.GetTotalSeconds();
             observer.OnStart();
         }
 
@@ -73,7 +76,7 @@ namespace SydaTia.Game
                     continue;
                 }
                 observer.OnTick(m_Seconds[observer] / observer.GetTickInterval());
-                if (observer.GetTotalSeconds() > 0 && observer.GetTickCount() >= observer.GetTotalSeconds())
+                if (m_Totals[observer] != -1 && observer.GetTickCount() >= m_Totals[observer])
                 {
                     m_Observers.Remove(observer);
                     observer.OnFinished();

@@ -8,7 +8,7 @@ namespace Game.Tests
 {
     public class OfflineTests
     {
-        private static string SecondsAgo(int seconds)
+        internal static string SecondsAgo(int seconds)
         {
             return ((long)(DateTime.Now - new DateTime(1970, 1, 1)).TotalSeconds - seconds).ToString();
         }

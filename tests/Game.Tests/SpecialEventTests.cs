@@ -1,4 +1,5 @@
 using System;
+using System.Threading;
 using Qarth;
 using SydaTia.Game;
 using UnityEngine;
@@ -88,6 +89,50 @@ namespace Game.Tests
                 game.Restart();
                 Assert.False(Event.IsSpecialEventOpen);
                 Assert.Null(game.Ui("MainGamePanel/m_SpecialEventBtn"));
+            }
+        }
+
+        [Fact]
+        public void TheEventEndsWhenItsSecondsReachTheTimeLeftAtItsStart()
+        {
+            using (GameRun game = EventGame())
+            {
+                PlayerPrefs.SetString("EndTime", DateTime.Now.AddSeconds(6).ToString());
+                game.Restart();
+                // Real time passes too, as it does while a player plays.
+                Thread.Sleep(3000);
+                game.Run("wait 4");
+                Assert.Null(game.Ui("ActivityEndPanel/m_Btn/m_ButtonText"));
+                game.Run("wait 2.5");
+                Assert.Equal("\"Back\"", game.Ui("ActivityEndPanel/m_Btn/m_ButtonText"));
+            }
+        }
+
+        [Fact]
+        public void ADeadlinePassedWhileAwayEndsTheEventAtTheFirstSecond()
+        {
+            using (GameRun game = EventGame())
+            {
+                PlayerPrefs.SetString("EndTime", DateTime.Now.AddSeconds(-60).ToString());
+                game.Restart();
+                game.Run("wait 1.1");
+                Assert.Equal("\"Back\"", game.Ui("ActivityEndPanel/m_Btn/m_ButtonText"));
+            }
+        }
+
+        [Fact]
+        public void EnteringTheEventPaysForTheTimeAwayFromItOnce()
+        {
+            using (GameRun game = EventGame())
+            {
+                PlayerInfo.specialEventLastPlayTime = OfflineTests.SecondsAgo(3 * 3600);
+                game.Run("click ActivityTipPanel/m_Btn", "wait 2");
+                Assert.Equal("\"01:50:00\"", game.Ui("OfflinePanel/m_TimeText"));
+                Assert.Equal("\"4.4K\"", game.Ui("OfflinePanel/m_MoneyText"));
+                game.Run("click OfflinePanel/m_CloseBtn", "click MainGamePanel/m_QuitActivityBtn", "wait 2");
+                game.Run("click MainGamePanel/m_SpecialEventBtn", "click ActivityTipPanel/m_Btn", "wait 2");
+                Assert.True(Event.IsInSpecialEvent);
+                Assert.Null(game.Ui("OfflinePanel/m_TimeText"));
             }
         }
 
