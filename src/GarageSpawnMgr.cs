@@ -5,7 +5,8 @@ namespace SydaTia.Game
 {
     /// <summary>
     /// Puts the garage kits in the world beside the board, one after another: Index is the last
-    /// kit put there.
+    /// kit put there. It follows the save: a kit unlocked comes at once, and a prestige, which
+    /// locks them all again, takes them away.
     /// </summary>
     public class GarageSpawnMgr : TMonoSingleton<GarageSpawnMgr>
     {
@@ -19,11 +20,31 @@ namespace SydaTia.Game
         public void Init()
         {
             Index = 0;
+            SpawnUnlockedKits();
+            TSingleton<EventSystem>.S.Register(EventID.OnGarageKitUnlock, HandleEvent);
+            TSingleton<EventSystem>.S.Register(EventID.OnUpgradePrestigeLevel, HandleEvent);
+        }
+
+        private void SpawnUnlockedKits()
+        {
             PlayerInfoData data = TSingleton<GameDataMgr>.S.GetPlayerInfoData();
-            for (int kit = 1; kit <= KIT_COUNT && data.GetSkillLevel(SkillType.GarageKit1 + kit - 1) > 0; kit++)
+            for (int kit = Index + 1; kit <= KIT_COUNT && data.GetSkillLevel(SkillType.GarageKit1 + kit - 1) > 0; kit++)
             {
                 SpawnGarageKit(kit);
             }
+        }
+
+        private void HandleEvent(int key, params object[] param)
+        {
+            if ((EventID)key == EventID.OnUpgradePrestigeLevel)
+            {
+                for (int i = transform.childCount - 1; i >= 0; i--)
+                {
+                    Destroy(transform.GetChild(i).gameObject);
+                }
+                Index = 0;
+            }
+            SpawnUnlockedKits();
         }
 
         public void SpawnGarageKit(int index)

@@ -6,7 +6,8 @@ namespace SydaTia.Game
 {
     /// <summary>
     /// Shows the next prestige level's coin factor and cost. When the coins cover the cost, the
-    /// upgrade button raises the prestige, which resets the skills and kits (PlayerInfoData).
+    /// upgrade button spends it and raises the prestige, which resets the skills and kits
+    /// (PlayerInfoData).
     /// </summary>
     public class UpgradePrestigePanel : AbstractAnimPanel
     {
@@ -26,7 +27,9 @@ namespace SydaTia.Game
             base.OnUIInit();
             m_UpgradeBtn.onClick.AddListener(() =>
             {
-                TSingleton<GameDataMgr>.S.GetPlayerInfoData().OnUpgradePrestigeLevel(1);
+                PlayerInfoData playerInfoData = TSingleton<GameDataMgr>.S.GetPlayerInfoData();
+                playerInfoData.AddCoinNum(-TDPrestigeConfigTable.GetUpgradeCost(playerInfoData.GetPrestigeLevel() + 1));
+                playerInfoData.OnUpgradePrestigeLevel(1);
                 HideSelfWithAnim();
             });
             m_CloseBtn.onClick.AddListener(() =>

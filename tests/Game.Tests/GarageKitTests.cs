@@ -21,6 +21,7 @@ namespace Game.Tests
                 game.Run("click " + Badge(0) + "/m_Button");
                 Assert.Equal(1, PlayerInfo.GetGarageKit1Level());
                 Assert.Equal(1e12 - 200, PlayerInfo.GetCoinNum());
+                Assert.Contains("GarageSpawnMgr(Clone)/GarageKit1 (3.00, 0.00, 1.50)", game.Run("world"));
                 Assert.Equal("\"Garage kit 2\"", game.Ui(Badge(1) + "/m_NameText"));
                 Assert.Null(game.Ui(Badge(2) + "/m_NameText"));
 
@@ -35,6 +36,7 @@ namespace Game.Tests
                     Assert.Equal(1, PlayerInfo.GetSkillLevel(SkillType.GarageKit1 + i));
                 }
                 Assert.Equal("\"Lv.1\"", game.Ui(Badge(7) + "/m_LevelText"));
+                Assert.Contains("GarageSpawnMgr(Clone)/GarageKit8", game.Run("world"));
             }
         }
 

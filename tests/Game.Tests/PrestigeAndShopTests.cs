@@ -35,6 +35,7 @@ namespace Game.Tests
                 game.Run("wait 0.1");
                 Assert.Equal(1f, PrestigeButtonScale());
                 game.Run("click MainGamePanel/m_BadgeViews[0]/m_Button", "click MainGamePanel/m_FoodValueBtn/m_Button");
+                Assert.Contains("GarageKit1", game.Run("world"));
                 PlayerInfo.AddCoinNum(1000);
                 game.Run("wait 0.1");
                 Assert.True(PrestigeButtonScale() > 1f);
@@ -47,6 +48,8 @@ namespace Game.Tests
                 Assert.Equal("\"20K\"", game.Ui("UpgradePrestigePanel/m_CostText"));
                 game.Run("click UpgradePrestigePanel/m_UpgradeBtn", "wait 1");
                 Assert.Equal(2, PlayerInfo.GetPrestigeLevel());
+                Assert.Equal(20784 - 20000, PlayerInfo.GetCoinNum());
+                Assert.DoesNotContain("GarageKit", game.Run("world"));
                 Assert.Equal(1, PlayerInfo.GetFoodValueLevel());
                 Assert.Equal(0, PlayerInfo.GetGarageKit1Level());
                 Assert.Equal("\"2\"", game.Ui("MainGamePanel/m_UpgradePrestigeBtn/Text"));

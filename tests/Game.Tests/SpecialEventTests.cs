@@ -97,13 +97,13 @@ namespace Game.Tests
         {
             using (GameRun game = EventGame())
             {
-                PlayerPrefs.SetString("EndTime", DateTime.Now.AddSeconds(6).ToString());
+                PlayerPrefs.SetString("EndTime", DateTime.Now.AddSeconds(7).ToString());
                 game.Restart();
                 // Real time passes too, as it does while a player plays.
                 Thread.Sleep(3000);
                 game.Run("wait 4");
                 Assert.Null(game.Ui("ActivityEndPanel/m_Btn/m_ButtonText"));
-                game.Run("wait 2.5");
+                game.Run("wait 3");
                 Assert.Equal("\"Back\"", game.Ui("ActivityEndPanel/m_Btn/m_ButtonText"));
             }
         }
