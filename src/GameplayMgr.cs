@@ -27,9 +27,9 @@ namespace SydaTia.Game
             TSingleton<OnTrialMgr>.S.Init();
             TSingleton<SpecialEventMgr>.S.Init();
             TSingleton<AchievementMgr>.S.Init();
-            TSingleton<DailyBuffMgr>.S.Init();
 
             TMonoSingleton<UIMgr>.S.OpenPanel(UIID.MainGamePanel);
+            TSingleton<DailyBuffMgr>.S.Init();
             TSingleton<WorldController>.S.Init();
             TSingleton<OfflineTimeMgr>.S.Init();
         }

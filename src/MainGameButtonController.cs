@@ -7,7 +7,8 @@ namespace SydaTia.Game
     /// Shows one upgrade button's data on its view and passes its clicks on. The click action
     /// does the upgrade; whatever raises the skill's level (a click, a free upgrade, a wheel
     /// prize), the button then shows the new level. A watched ad can turn the daily buff on, which
-    /// may change the cost and the buff text, so the button is rewritten then too.
+    /// may change the cost and the buff text, so the button is rewritten then too, and when the
+    /// daily buff is first read at the start.
     /// </summary>
     public class MainGameButtonController
     {
@@ -23,6 +24,7 @@ namespace SydaTia.Game
             m_View.Button.onClick.AddListener(() => m_OnClick());
             EventSystem.S.Register(EventID.OnSkillLevelUp, HandleEvent);
             EventSystem.S.Register(EventID.OnWatchedAd, HandleEvent);
+            EventSystem.S.Register(EventID.OnDailyBuffMgrInited, HandleEvent);
             Refresh(true);
         }
 
@@ -74,7 +76,7 @@ namespace SydaTia.Game
 
         private void HandleEvent(int key, params object[] param)
         {
-            if ((EventID)key == EventID.OnWatchedAd)
+            if ((EventID)key == EventID.OnWatchedAd || (EventID)key == EventID.OnDailyBuffMgrInited)
             {
                 Refresh(true);
             }

@@ -528,6 +528,8 @@ public class MainGamePanel : AbstractPanel, SydaTia.Game.IInputObserver
         EventSystem.S.UnRegister(EventID.OnExitSpecialEvent, HandleEvent);
         EventSystem.S.UnRegister(EventID.OnSpecialEventEnd, HandleEvent);
         EventSystem.S.UnRegister(EventID.OnSpecialEventStart, HandleEvent);
+        EventSystem.S.UnRegister(EventID.OnRefreshClick, HandleEvent);
+        EventSystem.S.UnRegister(EventID.OnScoreIs50, HandleEvent);
     }
 
     /// <summary>
@@ -709,6 +711,7 @@ public class MainGamePanel : AbstractPanel, SydaTia.Game.IInputObserver
                 int rewardDiamond = (int)args[1];
                 this.GetBigBoxReward(rewardMoney, rewardDiamond);
                 break;
+            case EventID.OnDailyBuffMgrInited:
             case EventID.OnWatchedAd:
                 this.RefrshBuffUI();
                 break;

@@ -67,7 +67,7 @@ namespace Game.Tests
             {
                 AchievementMgr achievements = TSingleton<AchievementMgr>.S;
                 Assert.Equal("Reach food value level 10", achievements.GetAchievementData(5).description);
-                Assert.Equal("Unlock the Cucumber", achievements.GetAchievementData(10).description);
+                Assert.Equal("Unlock the Bread", achievements.GetAchievementData(10).description);
                 game.Run("wait 2");
                 for (int i = 0; i < 3; i++)
                 {
@@ -79,7 +79,7 @@ namespace Game.Tests
                 Assert.False(achievements.GetAchievementData(7).isDone);
                 TSingleton<GameDataMgr>.S.GetShopData().OnFoodBought(1003, false);
                 Assert.False(achievements.GetAchievementData(10).isDone);
-                TSingleton<GameDataMgr>.S.GetShopData().OnFoodBought(1002, false);
+                TSingleton<GameDataMgr>.S.GetShopData().OnFoodBought(1005, false);
                 Assert.True(achievements.GetAchievementData(10).isDone);
             }
         }

@@ -103,6 +103,10 @@ namespace Game.Tests
                 Assert.Equal(buffId == 2 ? 12 : 15, TDFoodValueTable.GetUpgradeCost(1), 4);
                 Assert.Equal(buffId == 2 ? "\"12\"" : "\"15\"", game.Ui("MainGamePanel/m_FoodValueBtn/m_UpgradeCostText"));
                 Assert.Equal(buffId == 3 ? 0.75f : 0.5f, TDCriticValueTable.GetCriticValue(1), 4);
+
+                game.Restart();
+                Assert.Equal(text, game.Ui("MainGamePanel/m_BuffTipText"));
+                Assert.Equal(buffId == 2 ? "\"12\"" : "\"15\"", game.Ui("MainGamePanel/m_FoodValueBtn/m_UpgradeCostText"));
             }
         }
     }

@@ -69,7 +69,7 @@ namespace Game.Tests
         }
 
         [Theory]
-        [InlineData(3, "\"Claim\"", 50)]
+        [InlineData(5, "\"Claim\"", 50)]
         [InlineData(1, "\"Back\"", 0)]
         public void AtTheDeadlineTheEndPanelGrantsTheRewardsEarned(int chefLevel, string button, int diamonds)
         {
@@ -84,6 +84,7 @@ namespace Game.Tests
                 game.Run("click ActivityEndPanel/m_Btn", "wait 1");
                 Assert.Equal(diamonds, PlayerInfo.GetDiamondNum());
                 Assert.Equal(chefLevel > 1, TSingleton<GameDataMgr>.S.GetShopData().unlockedKnifeIds.Contains(2003));
+                Assert.Equal(chefLevel > 1, TSingleton<AchievementMgr>.S.GetAchievementData(10).isDone && TSingleton<AchievementMgr>.S.GetAchievementData(11).isDone);
                 Assert.Null(game.Ui("ActivityEndPanel/m_Btn/m_ButtonText"));
 
                 game.Restart();

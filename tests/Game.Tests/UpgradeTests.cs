@@ -107,6 +107,23 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void CutWidthGoesOnPastLevelOneHundredFiftyToItsCap()
+        {
+            using (GameRun game = new GameRun())
+            {
+                PlayerInfo.AddCutWidthLevel(149);
+                PlayerInfo.AddCoinNum(1e9);
+                game.Run("click MainGamePanel/m_KnifeCriticValueBtn/m_Button");
+                Assert.Equal("\"Lv.151\"", game.Ui("MainGamePanel/m_KnifeCriticValueBtn/m_LevelText"));
+                Assert.Equal("\"Cut width 8.5\"", game.Ui("MainGamePanel/m_KnifeCriticValueBtn/m_ValueText"));
+                PlayerInfo.AddCutWidthLevel(100);
+                Assert.Equal("\"MAX\"", game.Ui("MainGamePanel/m_KnifeCriticValueBtn/m_UpgradeCostText"));
+                PlayerInfo.AddCoinNum(-997610752);
+                Assert.Equal("\"1K\"", game.Ui("MainGamePanel/m_CoinNumText"));
+            }
+        }
+
+        [Fact]
         public void BigUpgradeProgressFillsUpToEachTenthLevel()
         {
             using (GameRun game = new GameRun())
