@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using Qarth;
 
 namespace SydaTia.Game
@@ -25,7 +26,7 @@ namespace SydaTia.Game
 
             public float CurProgressPercent
             {
-                get { return (float)Math.Min(1.0, curValue / double.Parse(finishValue)); }
+                get { return (float)Math.Min(1.0, curValue / double.Parse(finishValue, CultureInfo.InvariantCulture)); }
             }
         }
 
@@ -40,7 +41,7 @@ namespace SydaTia.Game
                 if (data.id < statistics.achievementValues.Count)
                 {
                     data.curValue = statistics.achievementValues[data.id];
-                    data.isDone = data.id > 0 && data.curValue >= double.Parse(data.finishValue);
+                    data.isDone = data.id > 0 && data.curValue >= double.Parse(data.finishValue, CultureInfo.InvariantCulture);
                 }
             }
         }
@@ -147,7 +148,7 @@ namespace SydaTia.Game
             }
             statistics.achievementValues[data.id] = value;
             statistics.SetDataDirty();
-            if (value >= double.Parse(data.finishValue))
+            if (value >= double.Parse(data.finishValue, CultureInfo.InvariantCulture))
             {
                 data.isDone = true;
                 Log.i("Achievement done: " + data.id + " " + data.description);

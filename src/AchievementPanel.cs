@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Globalization;
 using UnityEngine;
 using UnityEngine.UI;
 using Qarth;
@@ -261,7 +262,7 @@ namespace SydaTia.Game
             {
                 // Coin goals can be large, so both values go through MinifyFormat; finishValue
                 // must parse as a double or this throws.
-                finish = StringHelper.MinifyFormat(double.Parse(m_CurrentData.finishValue));
+                finish = StringHelper.MinifyFormat(double.Parse(m_CurrentData.finishValue, CultureInfo.InvariantCulture));
                 cur = StringHelper.MinifyFormat((m_CurrentData.curValue));
             }
             m_ProgressText.text = cur + "/" + finish;

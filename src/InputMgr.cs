@@ -25,6 +25,11 @@ namespace SydaTia.Game
             }
         }
 
+        public void RemoveTouchObserver(IInputObserver observer)
+        {
+            m_Observers.Remove(observer);
+        }
+
         private void OnTouchStart(Gesture gesture)
         {
             foreach (IInputObserver observer in m_Observers.ToArray())

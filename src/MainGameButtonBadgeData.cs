@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using Qarth;
 
 namespace SydaTia.Game
@@ -28,7 +29,7 @@ namespace SydaTia.Game
 
         public override double GetValue()
         {
-            return double.Parse(m_GetData(m_Level).value);
+            return double.Parse(m_GetData(m_Level).value, CultureInfo.InvariantCulture);
         }
 
         public override SkillType GetSkillEnum()

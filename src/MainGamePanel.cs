@@ -770,10 +770,12 @@ public class MainGamePanel : AbstractPanel, SydaTia.Game.IInputObserver
     {
         this.RefreshBoostLeftTimeText();
 
+#if UNITY_EDITOR
         if (Input.GetKeyDown(KeyCode.A))
         {
             TSingleton<GameDataMgr>.S.GetPlayerInfoData().AddDiamondNum(100);
         }
+#endif
         if (Input.GetKeyDown(KeyCode.M))
         {
             UIMgr.S.OpenPanel(UIID.NewRankPanel);

@@ -136,6 +136,7 @@ namespace SydaTia.Game
 			count = 0;
 			for (int i = 0; i < 3; i++)
 			{
+				m_KeyImgs[i].transform.parent.localScale = Vector3.one;
 				m_KeyImgs[i].enabled = false;
 			}
 

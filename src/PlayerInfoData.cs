@@ -243,15 +243,15 @@ namespace SydaTia.Game
         }
 
         /// <summary>
-        /// The balance is floored at 0. The lifetime total only grows when the new balance is not
-        /// negative.
+        /// The balance is floored at 0. The lifetime total grows by gains only, and only when the new
+        /// balance is not negative.
         /// </summary>
         public void AddDiamondNum(int delta)
         {
 			diamondCount += delta;
 			if (diamondCount < 0)
 				diamondCount = 0;
-            else
+            else if (delta > 0)
                 totalGetDiamond += delta;
 			
 			EventSystem.S.Send(EventID.OnAddDiamondNum);

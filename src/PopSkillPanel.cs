@@ -207,6 +207,11 @@ public class PopSkillPanel : AbstractAnimPanel
 			m_ResName = "effect_active_offline";
 			m_SkillIcon.sprite = TSingleton<SpriteLoader>.S.GetSpriteByName(m_ResName);
 		}
+		else if (m_SkillType == SkillType.CutWidth)
+		{
+			m_ResName = "effect_active_cutwidth";
+			m_SkillIcon.sprite = TSingleton<SpriteLoader>.S.GetSpriteByName(m_ResName);
+		}
 		else if (m_SkillType == SkillType.GarageKit1)
 		{
 			m_ResName = "effect_active_garage_kit_1";
@@ -463,6 +468,10 @@ public class PopSkillPanel : AbstractAnimPanel
 		else if (m_SkillType == SkillType.OfflineTime)
 		{
 			TSingleton<GameDataMgr>.S.GetPlayerInfoData().AddOfflineLevel(m_Count);
+		}
+		else if (m_SkillType == SkillType.CutWidth)
+		{
+			TSingleton<GameDataMgr>.S.GetPlayerInfoData().AddCutWidthLevel(m_Count);
 		}
 		else if (m_SkillType == SkillType.GarageKit1)
 		{

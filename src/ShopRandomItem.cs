@@ -69,6 +69,11 @@ namespace SydaTia.Game
             TSingleton<EventSystem>.S.Register(EventID.OnNewItemSelected, HandleEvent);
         }
 
+        void OnDestroy()
+        {
+            TSingleton<EventSystem>.S.UnRegister(EventID.OnNewItemSelected, HandleEvent);
+        }
+
         private void Refresh()
         {
             // The two objects are always opposites, so exactly one of them is shown.

@@ -4,6 +4,7 @@ namespace SydaTia.Game
     using Qarth;
     using System;
     using System.Collections.Generic;
+    using System.Globalization;
 
     /// <summary>
     /// Static cache of AchievementConfig rows, keyed by id. List order follows file order.
@@ -42,8 +43,8 @@ namespace SydaTia.Game
                 // completeRate must be "min,max", for example "12.5,30". With fewer than two parts
                 // the index below throws.
                 string[] _completeRate = m_DataList[i].completeRate.Split(',');
-                float _minRate = float.Parse(_completeRate[0]);
-                float _maxRate = float.Parse(_completeRate[1]);
+                float _minRate = float.Parse(_completeRate[0], CultureInfo.InvariantCulture);
+                float _maxRate = float.Parse(_completeRate[1], CultureInfo.InvariantCulture);
                 // Random.Range with floats can return max itself. For "12.5,30" the result is a
                 // string such as "21.7".
                 _achievementData.globalFinish = UnityEngine.Random.Range(_minRate, _maxRate).ToString("F1");
@@ -85,7 +86,7 @@ namespace SydaTia.Game
                     {
                         // For GetCoin the target is shortened for display. finishValue must parse
                         // as a double.
-                        _value = StringHelper.MinifyFormat(double.Parse(_achievementData.finishValue));
+                        _value = StringHelper.MinifyFormat(double.Parse(_achievementData.finishValue, CultureInfo.InvariantCulture));
                     }
 
                     _achievementData.description = string.Format(TDLanguageTable.Get(m_DataList[i].achievementType + "_Detail"), _value);

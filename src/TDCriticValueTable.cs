@@ -3,6 +3,7 @@ namespace SydaTia.Game
     using UnityEngine;
     using Qarth;
     using System.Collections.Generic;
+    using System.Globalization;
 
     /// <summary>
     /// Keyed by level, so each level must appear once in the file.
@@ -27,7 +28,7 @@ namespace SydaTia.Game
         /// <param name="level">Level.</param>
         public static double GetUpgradeCost(int level)
         {
-            double _cost = double.Parse(GetData(level).cost);
+            double _cost = double.Parse(GetData(level).cost, CultureInfo.InvariantCulture);
 
             // 成本侦查
             if (TSingleton<DailyBuffMgr>.S.CostDiscountBuffActive())
@@ -68,7 +69,7 @@ namespace SydaTia.Game
         /// <param name="level">Level.</param>
         public static float GetCriticValue(int level)
         {
-            float _percent = float.Parse(GetData(level).criticValue) / 100;
+            float _percent = float.Parse(GetData(level).criticValue, CultureInfo.InvariantCulture) / 100;
 
             // 暴击侦查
             if (TSingleton<DailyBuffMgr>.S.KnifeCriticBuffActive())

@@ -3,6 +3,7 @@ namespace SydaTia.Game
     using UnityEngine;
     using Qarth;
     using System.Collections.Generic;
+    using System.Globalization;
 
     /// <summary>
     /// Size levels keyed by level.
@@ -26,7 +27,7 @@ namespace SydaTia.Game
         /// <param name="level">Level.</param>
         public static double GetUpgradeCost(int level)
         {
-            double _cost = double.Parse(GetData(level).cost);
+            double _cost = double.Parse(GetData(level).cost, CultureInfo.InvariantCulture);
 
             return _cost;
         }
@@ -58,7 +59,7 @@ namespace SydaTia.Game
         /// <param name="level">Level.</param>
         public static float GetCutWidth(int level)
         {
-            return float.Parse(GetData(level).size);
+            return float.Parse(GetData(level).size, CultureInfo.InvariantCulture);
         }
 
         #endregion

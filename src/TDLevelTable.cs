@@ -3,6 +3,7 @@ namespace SydaTia.Game
     using Qarth;
     using UnityEngine;
     using System.Collections.Generic;
+    using System.Globalization;
 
     /// <summary>
     /// One upgrade table keyed by level, read into TDFoodValueA rows (Level, Cost, Value,
@@ -30,7 +31,7 @@ namespace SydaTia.Game
         /// </summary>
         public double GetUpgradeCost(int level)
         {
-            double _cost = double.Parse(GetData(level).cost);
+            double _cost = double.Parse(GetData(level).cost, CultureInfo.InvariantCulture);
 
             if (TSingleton<DailyBuffMgr>.S.CostDiscountBuffActive())
             {
@@ -60,7 +61,7 @@ namespace SydaTia.Game
 
         public double GetValue(int level)
         {
-            return double.Parse(GetData(level).value);
+            return double.Parse(GetData(level).value, CultureInfo.InvariantCulture);
         }
 
         /// <summary>

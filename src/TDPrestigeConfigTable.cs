@@ -3,6 +3,7 @@ namespace SydaTia.Game
     using UnityEngine;
     using Qarth;
     using System.Collections.Generic;
+    using System.Globalization;
 
     /// <summary>
     /// Prestige levels keyed by level.
@@ -32,7 +33,7 @@ namespace SydaTia.Game
         /// </summary>
         public static double GetUpgradeCost(int level)
         {
-            return double.Parse(GetData(level).cost);
+            return double.Parse(GetData(level).cost, CultureInfo.InvariantCulture);
         }
 
         #endregion

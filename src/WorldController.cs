@@ -79,6 +79,7 @@ namespace SydaTia.Game
 		public void Release()
 		{
 			UnregisterEvents();
+			TSingleton<InputMgr>.S.RemoveTouchObserver(this);
 		}
 
 		public void Reset()

@@ -1,3 +1,5 @@
+using System.Globalization;
+using System.Text;
 using Qarth;
 using SydaTia.Game;
 using Xunit;
@@ -40,6 +42,11 @@ namespace Game.Tests
 
                 game.Run("click " + Items + "0/m_Btn");
                 Assert.Equal("\"1/11\"", game.Ui("AchievementPanelMod/m_AllProgressRoot/m_AllProgressText"));
+
+                // A rate range with decimals, read on a device whose numbers take a decimal comma.
+                CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+                TDAchievementConfigTable.Parse(Encoding.UTF8.GetBytes("Id\tAchievementType\tAchievementContent\tAchievementValue\tCompleteRate\tLevel\n1\tGetCoin\t-1\t1000\t12.5,30\t1\n"));
+                Assert.InRange(float.Parse(TDAchievementConfigTable.GetAllAchievementList()[0].globalFinish), 12.5f, 30f);
             }
         }
 

@@ -38,6 +38,7 @@ namespace Game.Tests
                 Assert.Null(game.Ui("OfflinePanel/m_TimeText"));
                 Assert.InRange(PlayerInfo.GetCoinNum(), coins, coins * 1.005);
                 Assert.Equal(25 - diamondsSpent, PlayerInfo.GetDiamondNum());
+                Assert.Equal(25, PlayerInfo.totalGetDiamond);
                 double paid = PlayerInfo.GetCoinNum();
                 game.Run("wait 5");
                 Assert.Equal(paid, PlayerInfo.GetCoinNum());

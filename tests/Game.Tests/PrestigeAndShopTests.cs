@@ -97,6 +97,8 @@ namespace Game.Tests
                 Assert.True(Shop.selectRandomKnife);
                 game.Run("click MainGamePanel/m_ShopBtn");
                 Assert.Equal("\"In use\"", game.Ui("ShopPanel/m_FoodTab/ShopRandomItem/m_InUseObj/m_inUseText"));
+                game.Run("click ShopPanel/m_CloseBtn", "wait 1");
+                Assert.False(EventSystem.S.Send(EventID.OnNewItemSelected, 0));
             }
         }
     }

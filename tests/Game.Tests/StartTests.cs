@@ -40,7 +40,8 @@ namespace Game.Tests
             using (GameRun game = new GameRun())
             {
                 game.Run("key A");
-                Assert.Equal("\"100\"", game.Ui("MainGamePanel/m_DiamondNumText"));
+                Assert.Equal("\"0\"", game.Ui("MainGamePanel/m_DiamondNumText"));
+                TSingleton<GameDataMgr>.S.GetPlayerInfoData().AddDiamondNum(100);
                 TSingleton<GameDataMgr>.S.GetPlayerInfoData().AddCoinNum(1234);
                 game.Restart();
                 Assert.Equal("\"100\"", game.Ui("MainGamePanel/m_DiamondNumText"));

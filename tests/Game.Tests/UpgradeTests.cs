@@ -1,3 +1,4 @@
+using System.Globalization;
 using Qarth;
 using SydaTia.Game;
 using Xunit;
@@ -111,6 +112,8 @@ namespace Game.Tests
         {
             using (GameRun game = new GameRun())
             {
+                // A device whose numbers take a decimal comma still reads the table's "0.85".
+                CultureInfo.CurrentCulture = new CultureInfo("de-DE");
                 PlayerInfo.AddCutWidthLevel(149);
                 PlayerInfo.AddCoinNum(1e9);
                 game.Run("click MainGamePanel/m_KnifeCriticValueBtn/m_Button");
