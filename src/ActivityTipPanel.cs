@@ -60,7 +60,7 @@ namespace SydaTia.Game
         /// <summary>
         /// Seconds since the countdown text was last refreshed.
         /// </summary>
-        private float t;
+        private float m_RefreshTimeTextTime;
 
         protected override void OnUIInit()
         {
@@ -161,10 +161,10 @@ namespace SydaTia.Game
         {
             // Refreshes the countdown about once per 0.9 s instead of every frame, so the seconds
             // display never skips a whole second.
-            t += Time.deltaTime;
-            if (t >= 0.9f)
+            m_RefreshTimeTextTime += Time.deltaTime;
+            if (m_RefreshTimeTextTime >= 0.9f)
             {
-                t = 0;
+                m_RefreshTimeTextTime = 0;
                 m_TimeText.text = string.Format(TDLanguageTable.Get("activity_time1"), DateFormatHelper.FormatMaxUnitDayOutTwo(TSingleton<SpecialEventMgr>.S.GetLeftTime()));
             }
         }

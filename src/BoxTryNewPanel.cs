@@ -32,9 +32,9 @@ namespace SydaTia.Game
 		{
 			base.OnUIInit();
 
-			// The chance value fills the placeholder in the localized button text.
-			int Chance = AbTestActor.GeTrialTestValue();
-			m_AdText.text = string.Format(TDLanguageTable.Get("try_btn"), Chance);
+			// The trial length in seconds fills the placeholder in the localized button text.
+			int trialTime = AbTestActor.GeTrialTestValue();
+			m_AdText.text = string.Format(TDLanguageTable.Get("try_btn"), trialTime);
 			m_NoThxText.text = TDLanguageTable.Get("common_noad");
 
 			m_AdBtn.onClick.AddListener(() =>

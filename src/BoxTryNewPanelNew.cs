@@ -38,8 +38,8 @@ namespace SydaTia.Game
 		{
 			base.OnUIInit();
 
-			int Chance = AbTestActor.GeTrialTestValue();
-			m_AdText.text = string.Format(TDLanguageTable.Get("try_btn"), Chance);
+			int trialTime = AbTestActor.GeTrialTestValue();
+			m_AdText.text = string.Format(TDLanguageTable.Get("try_btn"), trialTime);
 			// German text gets a fixed smaller font size on the ad button.
 			if (TSingleton<I18Mgr>.S.language == SystemLanguage.German)
 			{

@@ -193,7 +193,7 @@ public class MainGamePanel : AbstractPanel, SydaTia.Game.IInputObserver
     /// Accumulator for the special-event countdown text, which refreshes on the same 0.9 s rhythm
     /// as the boost timers.
     /// </summary>
-    private float t;
+    private float m_RefreshActivityLeftTimeTextTime;
     /// <summary>
     /// Built lazily on the first coin change and then restarted or paused, never rebuilt.
     /// </summary>
@@ -890,10 +890,10 @@ public class MainGamePanel : AbstractPanel, SydaTia.Game.IInputObserver
         // The event countdown runs only for users in the special-event test group.
         if(m_ActivityTest)
         {
-            t += Time.deltaTime;
-            if(t >= 0.9f)
+            m_RefreshActivityLeftTimeTextTime += Time.deltaTime;
+            if(m_RefreshActivityLeftTimeTextTime >= 0.9f)
             {
-                t = 0.0f;
+                m_RefreshActivityLeftTimeTextTime = 0.0f;
                 m_ActivityLeftTimeText.text = string.Format(TDLanguageTable.Get("activity_time1"), (DateFormatHelper.FormatMaxUnitDayOutTwo(TSingleton<SpecialEventMgr>.S.GetLeftTime())));
             }
         }
@@ -1632,11 +1632,11 @@ public class MainGamePanel : AbstractPanel, SydaTia.Game.IInputObserver
     /// </summary>
     private void SetClickMaxCount()
     {
-        int prestigeId = TSingleton<GameDataMgr>.S.GetPlayerInfoData().GetPrestigeLevel();
-        int prestigeMaxTime = m_PlayerInfoData.clickRewardTime;
-        int prestigeId2Count = 150 + prestigeMaxTime * 30;
-        int prestigeId3Count = 300 + (prestigeId - 1) * 100;
-        m_MaxClickCount = Mathf.Min(prestigeId2Count, prestigeId3Count);
+        int prestigeLevel = TSingleton<GameDataMgr>.S.GetPlayerInfoData().GetPrestigeLevel();
+        int clickRewardTime = m_PlayerInfoData.clickRewardTime;
+        int clickRewardTimeCount = 150 + clickRewardTime * 30;
+        int prestigeLevelCount = 300 + (prestigeLevel - 1) * 100;
+        m_MaxClickCount = Mathf.Min(clickRewardTimeCount, prestigeLevelCount);
         float off = 0.8f;
         // The cast truncates. Example: 175 × 0.8 = 140, and 173 × 0.8 = 138.4 becomes 138.
         m_MaxClickCount = (int)(m_MaxClickCount * off);

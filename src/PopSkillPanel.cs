@@ -260,16 +260,16 @@ public class PopSkillPanel : AbstractAnimPanel
 		{
 			TSingleton<DailyBuffMgr>.S.AddAdCount(1);
 			TSingleton<GameDataMgr>.S.GetPlayerInfoData().AddTotalWatchADCount(1);
-			// The level is raised before it is read back, so num is the level after the upgrade.
+			// The level is raised before it is read back, so newLevel is the level after the upgrade.
 			AddSkillLevel();
 
-			int num = GetCurrentSkillLevel();
+			int newLevel = GetCurrentSkillLevel();
 			// The text shows the change from before to after. For example, a CriticRate count of
 			// 15 and a new level of 40 show 25 and 40.
-			string content = string.Format(TDLanguageTable.Get("skill_bigup_feedback"), GetSkillName(), num - m_Count, num);
+			string content = string.Format(TDLanguageTable.Get("skill_bigup_feedback"), GetSkillName(), newLevel - m_Count, newLevel);
 			if (AbTestActor.IsInGarageSystemTest() && m_SkillType != SkillType.FoodValue)
 			{
-				content = string.Format(TDLanguageTable.Get("freegaragekit_feedback"), num - m_Count, num);
+				content = string.Format(TDLanguageTable.Get("freegaragekit_feedback"), newLevel - m_Count, newLevel);
 			}
 			
 			TMonoSingleton<UIMgr>.S.OpenTopPanel(UIID.EffectActivePanel, null, new ConfirmPanelData("", m_ResName,

@@ -29,7 +29,7 @@ namespace SydaTia.Game
         [SerializeField] private GameObject m_UseObj;
 
         private int m_currentID;
-        private int m_index;
+        private int m_randomID;
         private ShopData m_shopData;
 
         void Start()
@@ -44,16 +44,16 @@ namespace SydaTia.Game
             m_inUseText.text = TDLanguageTable.Get("shop_inuse");
 
             m_shopData = TSingleton<GameDataMgr>.S.GetShopData();
-            // m_index is the ID stored as the selection for the random choice: 1000 for food and
-            // 2000 for knife. Refresh compares it with the current pick.
+            // m_randomID is the ID stored as the selection for the random choice: 1000 for food
+            // and 2000 for knife. Refresh compares it with the current pick.
             switch (m_randomType)
             {
                 case RandomType.FoodRandom:
-                    m_index = 1000;
+                    m_randomID = 1000;
                     m_currentID = m_shopData.curSelectedFoodId;
                     break;
                 case RandomType.KnifeRandom:
-                    m_index = 2000;
+                    m_randomID = 2000;
                     m_currentID = m_shopData.curSelectedKnifeId;
                     break;
             }
@@ -77,8 +77,8 @@ namespace SydaTia.Game
         private void Refresh()
         {
             // The two objects are always opposites, so exactly one of them is shown.
-            m_InUseObj.SetActive(m_index == m_currentID);
-            m_UseObj.SetActive(!(m_index == m_currentID));
+            m_InUseObj.SetActive(m_randomID == m_currentID);
+            m_UseObj.SetActive(!(m_randomID == m_currentID));
         }
 
 
@@ -105,12 +105,12 @@ namespace SydaTia.Game
             {
                 // Stores the random ID as the selection and flags it as random. The event below
                 // lets other entries drop their in-use state.
-                m_shopData.OnFoodSelected(m_index);
+                m_shopData.OnFoodSelected(m_randomID);
                 m_shopData.selectRandomFood = true;
             }
             else if (m_randomType == RandomType.KnifeRandom)
             {
-                m_shopData.OnKnifeSelected(m_index);
+                m_shopData.OnKnifeSelected(m_randomID);
                 m_shopData.selectRandomKnife = true;
             }
 

@@ -18,11 +18,11 @@ namespace SydaTia.Game
         /// <summary>
         /// These strings are PlayerPrefs keys. Renaming one makes saved state read as its default.
         /// </summary>
-        private string isRewardClaimed = "IsRewardClaimed";
+        private string m_IsRewardClaimedKey = "IsRewardClaimed";
         private bool m_IsRewardClaimed; // 活动是否领取奖励
-        private string isTipPanelShowed = "IsTipPanelShowed";
+        private string m_IsTipPanelShowedKey = "IsTipPanelShowed";
         private bool m_IsTipPanelShowed; // 活动提示面板是否已显示
-        private string isActivityEnd = "IsActivityEnd";
+        private string m_IsActivityEndKey = "IsActivityEnd";
         private bool m_IsActivityEnd; // 活动是否已结束
 
         private int m_CurTickCount;
@@ -37,7 +37,7 @@ namespace SydaTia.Game
         public bool IsRewardClaimed { get => m_IsRewardClaimed; set => m_IsRewardClaimed = value; }
         public bool IsActivityEnd { get => m_IsActivityEnd; set => m_IsActivityEnd = value; }
 
-        private string endTime = "EndTime";
+        private string m_EndTimeKey = "EndTime";
 
 
         /// <summary>
@@ -48,9 +48,9 @@ namespace SydaTia.Game
         {
             m_IsInSpecialEvent = false;
             RegisterEvent();
-            m_IsRewardClaimed = PlayerPrefs.GetInt(isRewardClaimed, 0) == 1;
-            m_IsTipPanelShowed = PlayerPrefs.GetInt(isTipPanelShowed, 0) == 1;
-            m_IsActivityEnd = PlayerPrefs.GetInt(isActivityEnd, 0) == 1;
+            m_IsRewardClaimed = PlayerPrefs.GetInt(m_IsRewardClaimedKey, 0) == 1;
+            m_IsTipPanelShowed = PlayerPrefs.GetInt(m_IsTipPanelShowedKey, 0) == 1;
+            m_IsActivityEnd = PlayerPrefs.GetInt(m_IsActivityEndKey, 0) == 1;
 
             // 玩家食物等级超过50
             if (AbTestActor.IsSpecialEventOpen()
@@ -186,13 +186,13 @@ namespace SydaTia.Game
         public void OnRewardClaimed()
         {
             m_IsRewardClaimed = true;
-            PlayerPrefs.SetInt(isRewardClaimed, 1);
+            PlayerPrefs.SetInt(m_IsRewardClaimedKey, 1);
         }
 
         public void OnTipPanelShowed()
         {
             m_IsTipPanelShowed = true;
-            PlayerPrefs.SetInt(isTipPanelShowed, 1);
+            PlayerPrefs.SetInt(m_IsTipPanelShowedKey, 1);
         }
 
         public void StartSpecialEvent()
@@ -200,19 +200,19 @@ namespace SydaTia.Game
             // 活动开启状态
             m_IsSpecialEventOpen = true;
             m_IsRewardClaimed = false;
-            PlayerPrefs.SetInt(isRewardClaimed, 0);
+            PlayerPrefs.SetInt(m_IsRewardClaimedKey, 0);
             m_CurTickCount = 0;
             m_SpecialEventOpenTime = 3 * 24 * 3600;
 
             // The end time is written only on the first start. Later starts reuse it, so the
             // deadline stays three days from that first start. It is written with ToString and
             // read with DateTime.Parse, both in the current culture.
-            var endTimeStr = PlayerPrefs.GetString(endTime, string.Empty);
+            var endTimeStr = PlayerPrefs.GetString(m_EndTimeKey, string.Empty);
 
             if (string.IsNullOrEmpty(endTimeStr))
             {
                 m_EndTime = DateTime.Now.AddSeconds(m_SpecialEventOpenTime);
-                PlayerPrefs.SetString(endTime, m_EndTime.ToString());
+                PlayerPrefs.SetString(m_EndTimeKey, m_EndTime.ToString());
             }
             else
             {
@@ -235,7 +235,7 @@ namespace SydaTia.Game
             m_CurTickCount = 0;
             // Once this is saved, neither Init nor a skill level-up starts the event again.
             m_IsActivityEnd = true;
-            PlayerPrefs.SetInt(isActivityEnd, 1);
+            PlayerPrefs.SetInt(m_IsActivityEndKey, 1);
 
             // 通知特殊活动结束
             TSingleton<EventSystem>.S.Send(EventID.OnSpecialEventEnd);

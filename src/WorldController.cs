@@ -487,10 +487,10 @@ namespace SydaTia.Game
 				// The pieces, the old item and the waiting item all slide by minus the waiting
 				// slot's offset: from x = -6 that is +6, so the waiting item lands at x = 0. In
 				// the garage test the slide runs along z instead, by -9.
-				float posX = -m_NextCutObjPos.x;
+				float moveDistance = -m_NextCutObjPos.x;
 				if (AbTestActor.IsInGarageSystemTest())
 				{
-					posX = -m_NextCutObjPos.z;
+					moveDistance = -m_NextCutObjPos.z;
 				}
 
 				float duration = m_CutObjMoveTime;
@@ -519,11 +519,11 @@ namespace SydaTia.Game
 
 				if (AbTestActor.IsInGarageSystemTest())
 				{
-					m_CurCutObj.transform.DOMoveZ(posX, duration).SetRelative();
+					m_CurCutObj.transform.DOMoveZ(moveDistance, duration).SetRelative();
 				}
 				else
 				{
-					m_CurCutObj.transform.DOMoveX(posX, duration).SetRelative();
+					m_CurCutObj.transform.DOMoveX(moveDistance, duration).SetRelative();
 				}
 
 				m_LastCutSpawnedObjRoot = CurCutSpawnedObjRoot;
@@ -536,7 +536,7 @@ namespace SydaTia.Game
 				{
 					if (AbTestActor.IsInGarageSystemTest())
 					{
-						m_LastCutSpawnedObjRoot.transform.DOMoveZ(posX, duration).SetRelative()
+						m_LastCutSpawnedObjRoot.transform.DOMoveZ(moveDistance, duration).SetRelative()
 							.OnComplete(() =>
 							{
 								OnMoveEnd();
@@ -544,7 +544,7 @@ namespace SydaTia.Game
 					}
 					else
 					{
-						m_LastCutSpawnedObjRoot.transform.DOMoveX(posX, duration).SetRelative()
+						m_LastCutSpawnedObjRoot.transform.DOMoveX(moveDistance, duration).SetRelative()
 							.OnComplete(() =>
 							{
 								OnMoveEnd();
