@@ -242,7 +242,7 @@ public class MainGamePanel : AbstractPanel, SydaTia.Game.IInputObserver
         TSingleton<BoostCriticMgr>.S.Init();
         TSingleton<InputMgr>.S.AddTouchObserver(this);
 
-        // SetClickMaxCount reads m_PlayerInfoData, so it must run after line 183 assigns it.
+        // SetClickMaxCount reads m_PlayerInfoData, so it must run after it is assigned above.
         SetClickMaxCount();
         RefreshProgressObj();
 
@@ -1459,9 +1459,9 @@ public class MainGamePanel : AbstractPanel, SydaTia.Game.IInputObserver
             skillType == SkillType.GarageKit5 || skillType == SkillType.GarageKit6 || skillType == SkillType.GarageKit7 || skillType == SkillType.GarageKit8)
         {
             ret = 20;
-            // The garage kit whose enum value equals the badge manager's unlocked index + 6 uses
-            // the smaller batch of 10.
-            if ((int)skillType == TMonoSingleton<BadgeMgr>.S.CurUnlockedIndex + 6)
+            // The garage kit right after the badge manager's highest unlocked kit uses the smaller
+            // batch of 10.
+            if ((int)skillType == TMonoSingleton<BadgeMgr>.S.CurUnlockedIndex + (int)SkillType.GarageKit1)
             {
                 ret = 10;
             }

@@ -433,9 +433,9 @@ public class PopSkillPanel : AbstractAnimPanel
 			m_SkillType == SkillType.GarageKit8)
 		{
 			count = 20;
-			// The kit whose enum value equals CurUnlockedIndex + 6 gets only 10. For example, with
-			// CurUnlockedIndex 2, the type whose value is 8 gets 10.
-			if ((int)m_SkillType == TMonoSingleton<BadgeMgr>.S.CurUnlockedIndex + 6)
+			// The kit right after the highest unlocked one gets only 10. For example, with
+			// CurUnlockedIndex 2, GarageKit3 gets 10.
+			if ((int)m_SkillType == TMonoSingleton<BadgeMgr>.S.CurUnlockedIndex + (int)SkillType.GarageKit1)
 			{
 				count = 10;
 			}
