@@ -143,10 +143,8 @@ namespace SydaTia.Game
             for(int i = 0; i < count; i++)
             {
                 item = Instantiate(m_ItemObj, m_ItemRoot);
-                // Copy of the loop variable, passed as the item's id.
-                var tmpI = i;
                 data = TSingleton<AchievementMgr>.S.GetAchievementData(i);
-                item.GetComponent<AchievementItem>().Init(tmpI, data.isDone, this);
+                item.GetComponent<AchievementItem>().Init(i, data.isDone, this);
                 m_ItemCtrs.Add(item.GetComponent<AchievementItem>());
                 Log.i("Achievement item is created: " + data.type.ToString());
             }
@@ -263,7 +261,7 @@ namespace SydaTia.Game
                 // Coin goals can be large, so both values go through MinifyFormat; finishValue
                 // must parse as a double or this throws.
                 finish = StringHelper.MinifyFormat(double.Parse(m_CurrentData.finishValue, CultureInfo.InvariantCulture));
-                cur = StringHelper.MinifyFormat((m_CurrentData.curValue));
+                cur = StringHelper.MinifyFormat(m_CurrentData.curValue);
             }
             m_ProgressText.text = cur + "/" + finish;
         }

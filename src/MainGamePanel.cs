@@ -953,18 +953,17 @@ public class MainGamePanel : AbstractPanel, SydaTia.Game.IInputObserver
     {
         // The prefab is loaded synchronously on every spawn.
         GameObject item = ResLoader.Allocate("FlyableBox").LoadSync("FlyableBox") as GameObject;
-        RectTransform flyObj = (GameObject.Instantiate(item, this.transform, false) as GameObject).GetComponent<RectTransform>();
+        RectTransform flyObj = GameObject.Instantiate(item, this.transform, false).GetComponent<RectTransform>();
         flyObj.SetParent(base.transform);
         // Spawns at the top edge with a random x. The int Range excludes its upper bound, so x
         // goes from -width/2 up to width/2 - 1.
-        flyObj.localPosition = new Vector3((float)UnityEngine.Random.Range(-UnityEngine.Screen.width / 2, UnityEngine.Screen.width / 2), (float)(UnityEngine.Screen.height / 2), 0f);
+        flyObj.localPosition = new Vector3(UnityEngine.Random.Range(-UnityEngine.Screen.width / 2, UnityEngine.Screen.width / 2), UnityEngine.Screen.height / 2, 0f);
         flyObj.localEulerAngles = Vector3.zero;
         flyObj.localScale = Vector3.one;
-        string flayBoxItem = this.GetFlyBoxItem();
         // Range(0,100) <= 50 matches 51 of 100 values, so type 0 has a 51% chance and type 1 a 49%
         // chance.
         FlyableBox.FlyBoxType flyType = (FlyableBox.FlyBoxType)((UnityEngine.Random.Range(0, 100) <= 50) ? 0 : 1);
-        flyObj.GetComponent<FlyableBox>().Fly(flayBoxItem, flyType);
+        flyObj.GetComponent<FlyableBox>().Fly(this.GetFlyBoxItem(), flyType);
         DataAnalysisMgr.S.SatoriEvt_AdSceneOpen("FlyBox");
     }
 
@@ -1594,7 +1593,6 @@ public class MainGamePanel : AbstractPanel, SydaTia.Game.IInputObserver
         {
             double coinNum = TSingleton<GameDataMgr>.S.GetPlayerInfoData().GetCoinNum();
             double upgradeCost = TDPrestigeConfigTable.GetUpgradeCost(currentPrestige + 1);
-            int tempTest = TSingleton<GameDataMgr>.S.GetPlayerInfoData().GetPrestigeLevel();
             show = coinNum >= upgradeCost;
         }
         // The looping 1.0 → 1.2 → 1.0 pulse (0.4 s per loop) is created once and reused.
@@ -1642,7 +1640,7 @@ public class MainGamePanel : AbstractPanel, SydaTia.Game.IInputObserver
         m_MaxClickCount = (int)(m_MaxClickCount * off);
         if (AbTestActor.IsInBoxSegmentTest())
         {
-            m_MaxClickCount = (int)(3 * m_MaxClickCount);
+            m_MaxClickCount = 3 * m_MaxClickCount;
         }
     }
 

@@ -117,8 +117,7 @@ public class OfflineRewardPanel : AbstractAnimPanel
 		TMonoSingleton<DataAnalysisMgr>.S.SatoriEvt_AdSceneOpen("OfflineBonus");
 		// args[0] must be a boxed double, or the cast throws. args[1] is optional; when it is
 		// null, the previous offline time is kept.
-		double offlineReward = (double)args[0];
-		m_OffLineReward = offlineReward;
+		m_OffLineReward = (double)args[0];
 		if (args[1] != null)
 		{
 			m_OfflineSecs = (double)args[1];

@@ -202,17 +202,14 @@ namespace SydaTia.Game
 
         public int GetOfflineSecondsInInt()
         {
-            int temp;
             double offLineSeconds = GetOfflineSeconds(TSingleton<GameDataMgr>.S.GetPlayerInfoData().lastPlayTime);
 
             // Very long absences are clamped to Int32.MaxValue. A negative difference passes
             // through as a negative int.
             if (offLineSeconds > Int32.MaxValue)
-                temp = Int32.MaxValue;
+                return Int32.MaxValue;
             else
-                temp = (int)offLineSeconds;
-
-            return temp;
+                return (int)offLineSeconds;
         }
 
         //获取离线时间
@@ -230,15 +227,13 @@ namespace SydaTia.Game
         // 获取上次在线时间
         public System.DateTime GetLastPlayDate(string lastPlayTime)
         {
-            string value = lastPlayTime;
-
             // "0" means no recorded time, so the result is now and zero seconds away. A string
             // that fails to parse leaves 0 and yields 1970, which callers cap with Math.Min.
-            if (value != "0")
+            if (lastPlayTime != "0")
             {
                 System.DateTime time1970 = new System.DateTime(1970, 1, 1, 0, 0, 0, 0);
                 long lastTimeSeconds;
-                long.TryParse(value, out lastTimeSeconds);
+                long.TryParse(lastPlayTime, out lastTimeSeconds);
                 return time1970.AddSeconds(lastTimeSeconds);
             }
             else

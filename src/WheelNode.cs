@@ -23,7 +23,7 @@ namespace SydaTia.Game
         /// </summary>
         public void SetIndex(int index)
         {
-            m_Id = 1000 + 1 + index;
+            m_Id = 1001 + index;
             InitUI();
         }
 
@@ -58,8 +58,7 @@ namespace SydaTia.Game
                     break;
                 case "Diamond":
                 case "Gold":
-                    var num = m_Config.GetRewardValue;
-                    m_RewardText.text = "+" + StringHelper.MinifyFormat(num);
+                    m_RewardText.text = "+" + StringHelper.MinifyFormat(m_Config.GetRewardValue);
                     break;
             }
         }

@@ -88,7 +88,6 @@ namespace SydaTia.Game
 
         private void HandleEvent(int id, params object[] param)
         {
-            var evtID = (EventID) id;
         }
 
         private void RefreshUI()

@@ -200,10 +200,8 @@ namespace SydaTia.Game
                     }
 					break;
 				case EventID.OnChangeFood:
-					ShopItemType shopItemType;
-					int itemId;
-					shopItemType = (ShopItemType)param[0];
-					itemId = (int)param[1];
+					ShopItemType shopItemType = (ShopItemType)param[0];
+					int itemId = (int)param[1];
 					if (shopItemType == ShopItemType.Knife)
 					{
 						ChangeKnifeModel(itemId);
@@ -630,8 +628,7 @@ namespace SydaTia.Game
 		{
 			if(!gesture.IsOverUIElement())
 			{
-				float time = TDKnifeEnduranceTable.GetAutoTime(TSingleton<GameDataMgr>.S.GetPlayerInfoData().knifeEnduranceLevel);
-				m_AutoCutTime = time;
+				m_AutoCutTime = TDKnifeEnduranceTable.GetAutoTime(TSingleton<GameDataMgr>.S.GetPlayerInfoData().knifeEnduranceLevel);
 				EventSystem.S.Send(EventID.OnRefreshClick);
 
 				m_KnifeController.StartBoostMove();
